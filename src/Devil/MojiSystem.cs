@@ -78,7 +78,7 @@ namespace Codex_Priledex
 		// Token: 0x060012EB RID: 4843 RVA: 0x0024B8B0 File Offset: 0x00249AB0
 		public void DeleteMoji(int po_num, int sub_po)
 		{
-			int status = GAMEDATA.P_Data[po_num].Card[sub_po].Status;
+			int status = (int)GAMEDATA.P_Data[po_num].Card[sub_po].Status;
 			for (int i = 0; i < this.MojiList.Count; i++)
 			{
 				if (this.MojiList[i].PointNum == po_num && this.MojiList[i].PointSubNum == sub_po)

@@ -2,7 +2,7 @@ using Microsoft.DirectX.DirectSound;
 using System;
 
 using Cobj;
-using CL8G;
+using static Codex_Priledex.CL8G;
 
 namespace Codex_Priledex
 {

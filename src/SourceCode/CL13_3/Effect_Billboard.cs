@@ -4,7 +4,6 @@ using System.Text;
 using System.IO;
 using System.Windows.Forms;
 
-using CL8G;
 using Cobj;
 
 using Microsoft.DirectX;
