@@ -1,4 +1,3 @@
-using CL8G;
 
 namespace Cobj
 {
@@ -31,7 +30,7 @@ namespace Cobj
         /// </summary>
         public void DrawInitWindow_1()
         {
-
+            SystemTex.Draw();
         }
 
         public override void End()
