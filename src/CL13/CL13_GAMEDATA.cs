@@ -192,6 +192,11 @@ namespace Codex_Priledex
             for (int i = 0; i < ConstParam.POINTNUM; i++)
             {
                 P_Data[i] = new PointData(i);
+                //ユニットなしの状態にする
+                for (int s = 0; s < ConstParam.POINT_PONUM; s++)
+                {
+                    P_Data[i].Card[s].ToNoUnit(ConstParam.DOKURITU_SEIRYOKU, false);
+                }
             }
 
             S_Data = new SeiryokuData[ConstParam.SEIRYOKUNUM];

@@ -23,15 +23,30 @@ namespace Cobj.Graphic
             G.Clear(Color.FromArgb(24, 40, 32));
         }
 
+        //切り出した画像　アトラス全体にアルファをかけると重いため
+        private static Dictionary<Bitmap, Dictionary<Rectangle, Bitmap>> PartList = new Dictionary<Bitmap, Dictionary<Rectangle, Bitmap>>();
+
         /// <summary>
         /// 画像の一部をアルファ付きで描く
         /// </summary>
         public static void DrawImage(Bitmap tex, Rectangle src, RectangleF dest, int alpha)
         {
             if (alpha <= 0) { return; }
+            Dictionary<Rectangle, Bitmap> parts;
+            if (!PartList.TryGetValue(tex, out parts))
+            {
+                parts = new Dictionary<Rectangle, Bitmap>();
+                PartList.Add(tex, parts);
+            }
+            Bitmap part;
+            if (!parts.TryGetValue(src, out part))
+            {
+                part = tex.Clone(Rectangle.Intersect(src, new Rectangle(0, 0, tex.Width, tex.Height)), PixelFormat.Format32bppArgb);
+                parts.Add(src, part);
+            }
             if (alpha >= 255)
             {
-                G.DrawImage(tex, dest, src, GraphicsUnit.Pixel);
+                G.DrawImage(part, dest);
                 return;
             }
             ColorMatrix cm = new ColorMatrix();
@@ -39,7 +54,7 @@ namespace Cobj.Graphic
             using (ImageAttributes ia = new ImageAttributes())
             {
                 ia.SetColorMatrix(cm);
-                G.DrawImage(tex, Rectangle.Round(dest), src.X, src.Y, src.Width, src.Height, GraphicsUnit.Pixel, ia);
+                G.DrawImage(part, Rectangle.Round(dest), 0, 0, part.Width, part.Height, GraphicsUnit.Pixel, ia);
             }
         }
     }
