@@ -289,7 +289,10 @@ namespace Codex_Priledex
         private void Proc_EnemyTurn()
         {
             CL8G.EnemyTurn e = CL8G.E_Data;
-            CL8G.MainMessage = "ターン" + GAMEDATA.Turn + "　" + (e.CurSeiryoku == CL8G.PlayerSyozoku ? "" : MD.GetName(DDT.SEIRYOKU, e.CurSeiryoku)) + "の行動";
+            if (e.CurSeiryoku >= 0 && e.CurSeiryoku != CL8G.PlayerSyozoku)
+            {
+                CL8G.MainMessage = "ターン" + GAMEDATA.Turn + "　" + MD.GetName(DDT.SEIRYOKU, e.CurSeiryoku) + "の行動";
+            }
             switch (e.CurEnemyFuncNum)
             {
                 case CL8G.EnemyTurn.ENEMY_TURN.INITHANTEI_0:
