@@ -761,6 +761,7 @@ namespace Codex_Priledex
                     RP_My = new System.Collections.Generic.List<PointForCalc>();
                     if (isrinsetu_calc)
                     {
+                        RP_Enemy = new System.Collections.Generic.List<PointForCalc>();
                         for (int i = 0; i < 4; i++)
                         {
                             int num = MD.GetInt(DDT.POINT, po_num, 2 + i);
@@ -769,7 +770,10 @@ namespace Codex_Priledex
                             if (GAMEDATA.P_Data[num].Syozoku == seiryoku)
                                 RP_My.Add(new PointForCalc(num, seiryoku, true, false));
                             else
+                            {
                                 IsEPoLinsetu = true;
+                                RP_Enemy.Add(new PointForCalc(num, GAMEDATA.P_Data[num].Syozoku, false, false));
+                            }
                         }
                     }
                     for (int i = 0; i < ConstParam.POINT_PONUM; i++)
@@ -2020,7 +2024,7 @@ namespace Codex_Priledex
                                             tar_status = status;
                                         }
 
-                                        this.OrderList.Add(new Order(1, this.PoList[i].RP_My[i2].PointNum, j, tar, this.PoList[i].RP_My[i2].GetEmptySubPoint(), -1));
+                                        this.OrderList.Add(new Order(1, this.PoList[i].PointNum, j, tar, this.PoList[i].RP_My[i2].GetEmptySubPoint(), -1));
                                         break;
 
                                     }
