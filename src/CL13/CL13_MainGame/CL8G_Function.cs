@@ -1377,6 +1377,7 @@ namespace Codex_Priledex
                                     case 3:
                                         {
                                             int arrnum = GAMEDATA.P_Data[p].Card[arch_num].BaseCardListNum;
+                                            if (arrnum < 0) break; //カードのないユニット（召喚・影）
                                             GAMEDATA.S_Data[s_num].C_Data[arrnum].Time += 10;
                                             if (GAMEDATA.S_Data[s_num].C_Data[arrnum].Time > 100)
                                             {
