@@ -11,6 +11,7 @@ namespace CodexPriledex.Tests
         {
             Game.StartAs(0);
             Game.Click(910, 20);
+            Assert.Equal(0, CL8G.CurCursoledCardNum);
             Assert.Equal(0, CL8G.CurSelectedCardNum);
             Game.ClickSlot(0, 0);
             Assert.Equal(0, GAMEDATA.P_Data[0].Card[0].Type);
@@ -174,6 +175,19 @@ namespace CodexPriledex.Tests
             CL8Func.MoveSet(order.BasePoint1, order.BasePoint2, order.ToPoint1, order.ToPoint2);
             Assert.Equal(0, GAMEDATA.P_Data[4].Card[0].Type);
             Assert.Equal(ConstParam.UNIT_NO, GAMEDATA.P_Data[5].Card[0].Type);
+        }
+
+        [Fact]
+        public void TurnEnd_SpyHastensItsPartnersCard_AndSkipsAPartnerWithoutCard()
+        {
+            Game.StartAs(0);
+            MainGameTask.UnitSetFromCard(0, 0, 0, 13);
+            MainGameTask.UnitSetFromCard(0, 0, 1, 0);
+            MainGameTask.UnitSetFromCard(0, 1, 0, 13);
+            GAMEDATA.P_Data[1].Card[1].SetData(28, 0);
+            GAMEDATA.P_Data[1].Card[1].BaseCardListNum = -2;
+            CL8Func.SetUnitSeniAtTurnEnd(0);
+            Assert.Equal(10, GAMEDATA.S_Data[0].C_Data[0].Time);
         }
 
         [Fact]
