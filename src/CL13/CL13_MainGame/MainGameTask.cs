@@ -255,17 +255,11 @@ namespace Codex_Priledex
             if (CL8G.CurStatus_UnitSet == 1 && r.Tar_Po != -1
                 && CL8Func.GetEnableMoveArea(MAINMODE.MAIN_MY, CL8G.CurSelectPoint1, CL8G.CurSelectPoint2)[r.Tar_Po + r.Tar_SubPo * ConstParam.POINTNUM])
             {
-                PointData base_po = GAMEDATA.P_Data[CL8G.CurSelectPoint1];
-                PointData to_po = GAMEDATA.P_Data[r.Tar_Po];
-                if (to_po.Syozoku == CL8G.PlayerSyozoku)
+                //自陣の空きマスへは移動(1)、他勢力へは攻撃(2)　敵のオーダーと同じ処理
+                bool isattack = GAMEDATA.P_Data[r.Tar_Po].Syozoku != CL8G.PlayerSyozoku;
+                DoOrder(CL8G.PlayerSyozoku, new CL8G.EnemyTurn.Order(isattack ? 2 : 1, CL8G.CurSelectPoint1, CL8G.CurSelectPoint2, r.Tar_Po, r.Tar_SubPo, -1));
+                if (isattack)
                 {
-                    CL8Func.MoveSet(CL8G.CurSelectPoint1, CL8G.CurSelectPoint2, r.Tar_Po, r.Tar_SubPo);
-                }
-                else
-                {
-                    CL8G.EnemyTurn.Order order = new CL8G.EnemyTurn.Order(2, CL8G.CurSelectPoint1, CL8G.CurSelectPoint2, r.Tar_Po, r.Tar_SubPo, -1);
-                    CL8Func.BattleCalc(CL8G.PlayerSyozoku, order, 1f);
-                    CL8Func.BattleResultSet(CL8G.PlayerSyozoku, 2, base_po, CL8G.CurSelectPoint2, to_po, r.Tar_SubPo, true, false);
                     CL8G.CurAttackToPoint1 = r.Tar_Po;
                     CL8G.CurAttackToPoint2 = r.Tar_SubPo;
                     CL8MC.SetNextMode(MAINMODE.MAIN_MY, 10);
@@ -398,7 +392,7 @@ namespace Codex_Priledex
         }
 
         /// <summary>
-        /// オーダーを一つ実行　実行したらtrue（ユニットがいない等はとばす）
+        /// オーダーを一つ実行　実行したらtrue（ユニットがいない等はとばす）　プレイヤーの移動・攻撃もここを通る
         /// </summary>
         private static bool DoOrder(int s_num, CL8G.EnemyTurn.Order order)
         {
