@@ -19,6 +19,7 @@ namespace CodexPriledex.Tests
             CL8G.PlayerSyozoku = -1;
             CL8G.IsEnding = -1;
             GAMEDATA.AllGame_NumPlay = 0;
+            GAMEDATA.Skill_Syoki_Gijyutu_Up = 0;
             CL8G.ResetForDataLoad();
             Program.Start(args);
             Frame(0, 0);

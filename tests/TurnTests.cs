@@ -207,13 +207,21 @@ namespace CodexPriledex.Tests
         [Fact]
         public void NextGame_GetsTheSkillOfTheBeatenFaction()
         {
-            Game.StartAs(8);
+            // 勢力4で、10（勢力2の都市）、2（勢力0）、26（都市6）を取る
+            Game.StartAs(18);
             GAMEDATA.S_Data[0].PointNum = new List<int> { 2 };
-            MainGameTask.UnitSetFromCard(2, 10, 0, 0);
-            Game.ClickSlot(10, 0);
-            Game.ClickSlot(2, 0);
-            Assert.Equal(2, GAMEDATA.P_Data[2].Syozoku);
-            Assert.Contains(0, CL8G.SeiryokuGekiha);
+            GAMEDATA.S_Data[2].PointNum = new List<int> { 10 };
+            int[,] attacks = { { 18, 0, 10 }, { 10, 1, 2 }, { 18, 1, 26 } };
+            for (int i = 0; i < 3; i++)
+            {
+                MainGameTask.UnitSetFromCard(4, attacks[i, 0], attacks[i, 1], i);
+                Game.ClickSlot(attacks[i, 0], attacks[i, 1]);
+                Game.ClickSlot(attacks[i, 2], 0);
+                Assert.Equal(4, GAMEDATA.P_Data[attacks[i, 2]].Syozoku);
+                Game.RunUntil(() => CL8MC.GetCurSMode() == 0);
+            }
+            Assert.Equal(new List<int> { 2, 0 }, CL8G.SeiryokuGekiha);
+            Assert.Contains(6, CL8G.ClearMatiNum);
 
             GAMEDATA.Turn = ConstParam.TURN_RIMIT - 1;
             Game.RunUntil(() => CL8MC.GetCurSMode() == 0);
@@ -229,6 +237,10 @@ namespace CodexPriledex.Tests
             Game.ClickSlot(8, 0);
             Assert.Equal(1, GAMEDATA.Skill_UnitLvUp[2]);
             Assert.Contains("バルティスLv+2", CL8G.SkillName);
+            Assert.True(GAMEDATA.Skill_Syoki_Gijyutu_Up > 0);
+            Game.Frame(0, 0);
+            Assert.Contains("技術" + (int.Parse((string)GAMEDATA.DATA[5][2, 0]) + GAMEDATA.Skill_Syoki_Gijyutu_Up), CL8G.MainMessage);
+            Assert.Equal(1, GAMEDATA.S_Data[2].C_Data[(int)EUnit.ヘビンセント].UnitLevel_CardList);
         }
     }
 }

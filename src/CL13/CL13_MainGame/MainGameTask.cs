@@ -155,6 +155,16 @@ namespace Codex_Priledex
             CL8G.SkillName = new List<string>();
             CL8G.SkillGetTiming = new List<int>();
             CL8G.SetSkillData(CL8G.SeiryokuGekiha, CL8G.SeiryokuGekiha_PlayNum, PlayLevel.ToArray(), GAMEDATA.AllGame_NumPlay);
+            //初期技術と取得済みユニット
+            GAMEDATA.S_Data[s_num].Gijyutu += GAMEDATA.Skill_Syoki_Gijyutu_Up;
+            foreach (CardInfo card in GAMEDATA.S_Data[s_num].C_Data)
+            {
+                if (GAMEDATA.Skill_UnitInitKoyou[card.Type] && card.UnitLevel_CardList == 0)
+                {
+                    card.LevelSet(1, false, true, true, -1, s_num);
+                    card.LevelSet(1, true, true, true, -1, s_num);
+                }
+            }
             CL8G.DrawSkillData(CL8G.SeiryokuGekiha, CL8G.SeiryokuGekiha_PlayNum, PlayLevel.ToArray(), GAMEDATA.AllGame_NumPlay);
             CL8Func.CalcDoumeiForPlayer();
             CL8MC.SetNextMode(MAINMODE.MAIN_MY);
