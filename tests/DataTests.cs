@@ -103,6 +103,22 @@ namespace CodexPriledex.Tests
             //ユニットのいないポイントはそのまま取る
             Attack(0, 3, 0, 11, 0);
             Assert.Equal(0, GAMEDATA.P_Data[11].Syozoku);
+
+            //軍隊攻撃と魔術攻撃で二体とも倒せばポイントを取る
+            GAMEDATA.Skill_UnitType_SkillGet[2] = 3;
+            int[,] attacks = { { 4, 10 }, { 5, 9 } };
+            for (int a = 0; a < 2; a++)
+            {
+                int to_po = attacks[a, 1];
+                MainGameTask.UnitSetFromCard(0, to_po - 8, 0, attacks[a, 0]);
+                MainGameTask.UnitSetFromCard(2, to_po, 0, 0);
+                MainGameTask.UnitSetFromCard(2, to_po, 1, 1);
+                GAMEDATA.P_Data[to_po].Card[0].HP = 1;
+                GAMEDATA.P_Data[to_po].Card[1].HP = 1;
+                Attack(0, to_po - 8, 0, to_po, 0);
+                Assert.Equal(ConstParam.UNIT_NO, GAMEDATA.P_Data[to_po].Card[1].Type);
+                Assert.Equal(0, GAMEDATA.P_Data[to_po].Syozoku);
+            }
         }
 
         [Fact]

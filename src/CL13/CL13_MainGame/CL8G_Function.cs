@@ -637,7 +637,7 @@ namespace Codex_Priledex
                     essign_hantei = true;
                     for (int i = 0; i < ConstParam.POINT_PONUM; i++)
                     {
-                        if (i != order.ToPoint2 && Tar_Po.Card[i].Type != ConstParam.UNIT_NO)
+                        if (i != tar_sub_po && Tar_Po.Card[i].Type != ConstParam.UNIT_NO && Tar_HP[i] != 0)
                         {
                             essign_hantei = false;
                             break;
@@ -719,7 +719,7 @@ namespace Codex_Priledex
                         essign_checked[i] = battle_calc.BattleCalc_CalcSupPointUnitBattle(i, order, seiryoku, rate_kansetu_bonus);
                     }
 
-                    if (essign_checked[0] && essign_checked[1])
+                    if (essign_checked[0] || essign_checked[1])
                     {
                         iscalc_success = true;
                     }
@@ -752,7 +752,7 @@ namespace Codex_Priledex
                     }
 
                     //判定
-                    if (main_hantei)
+                    if (main_hantei || support_hantei)
                     {
                         if (support_hantei)
                         {
