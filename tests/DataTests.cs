@@ -48,6 +48,8 @@ namespace CodexPriledex.Tests
             card.LevelUpForCardList(true, true, false, -1, 1);
             Assert.Equal(3, card.UnitLevel_CardList);
             Assert.Equal(60, card.HP_Max_Next);
+            card.SetData(0, 45, 10, 15, 9, 10, 10, 0, 0, 1, 0, 10, 0, 1, 2, 2, 0, 100, 0, 0, 0, 1);
+            Assert.Equal(10, card.HP);
 
             GAMEDATA.Skill_UnitLvUp[0] = 1;
             CardInfo player = GAMEDATA.S_Data[0].C_Data[0];

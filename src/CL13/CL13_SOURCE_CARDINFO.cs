@@ -181,6 +181,7 @@ namespace Codex_Priledex
             UnitLevel_CardList = level_list;
             LevelSet(level_setted, false, true, CL8Func.IsPlayer(seiryoku), -1, seiryoku);
             LevelSet(level_list,true, true, CL8Func.IsPlayer(seiryoku), -1, seiryoku);
+            HP = hp;
             Kyouka = kyouka_hosei;
             Gijyutu = (int)(MD.GetInt(DDT.UNIT, Type, 2) * (1+UnitLevel_CardList*0.5f));
             if (Gijyutu >= 100)
