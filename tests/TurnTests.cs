@@ -158,6 +158,14 @@ namespace CodexPriledex.Tests
             Prepare(1);
             Assert.Contains(3, CL8G.E_Data.DoumeiSeiryokuList);
             Assert.DoesNotContain(ConstParam.DOKURITU_SEIRYOKU, CL8G.E_Data.DoumeiSeiryokuList);
+
+            //勢力0の隣は勢力2だけ、その拠点が倍を超えると空いているカードで攻めてくる
+            Game.StartAs(18);
+            MainGameTask.UnitSetFromCard(0, 0, 0, 0);
+            GAMEDATA.S_Data[2].PointNum.AddRange(new[] { 20, 21, 22, 23 });
+            e = Prepare(0);
+            e.CalcCardSetPoint_ForDoumei(0);
+            Assert.Contains(e.OrderList, o => o.Type == 0 && o.ToPoint1 <= 2 && o.TargetCardNum == 1);
         }
 
         [Fact]

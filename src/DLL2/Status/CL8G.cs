@@ -1599,7 +1599,7 @@ namespace Codex_Priledex
                 //使えるカードを取り出す
                 for (i = 0; i < S_Data.C_Data.Count; i++)
                 {
-                    if (MD.GetInt(DDT.UNIT, S_Data.C_Data[i].CardNum, 15) != 4 && card[i].CurNumUnitSetted < 1 && card[i].Time == 100)
+                    if (MD.GetInt(DDT.UNIT, S_Data.C_Data[i].CardType, 15) != 4 && card[S_Data.C_Data[i].CardNum].CurNumUnitSetted < 1 && card[S_Data.C_Data[i].CardNum].Time == 100)
                     {
                         using_card_list.Add(S_Data.C_Data[i].CardNum);
                         break;
@@ -1689,7 +1689,7 @@ namespace Codex_Priledex
 
                 for (i = 0; i < PoList.Count; i++)
                 {
-                    if (PoList[i].SeiryokuNum == target_seiryoku)
+                    if (PoList[i].RP_Enemy.Exists(p => p.SeiryokuNum == target_seiryoku))
                     {
                         //自陣に軍隊出していなく
                         bool IsAller = true;
