@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
 using Cobj.Graphic;
 using Codex_Priledex;
 using Xunit;
@@ -30,6 +31,11 @@ namespace CodexPriledex.Tests
             Assert.Equal(MAINMODE.MAIN_MY, CL8MC.GetCurMMode());
             Assert.Equal(-1, CL8G.CurSelectPoint1);
             Assert.NotEqual(Back, GDevice.BackBuffer.GetPixel(900, 20).ToArgb());
+
+            //マップの数字は時間がたつと消える
+            CL8G.SuujiController.SetSuuji(0, 12, GAMEDATA.P_Data[0].X, GAMEDATA.P_Data[0].Y, 0, true);
+            FieldInfo list = typeof(SuujiSystem).GetField("SuujiList", BindingFlags.NonPublic | BindingFlags.Instance);
+            Game.RunUntil(() => ((System.Collections.IList)list.GetValue(CL8G.SuujiController)).Count == 0, 30);
         }
 
         [Fact]

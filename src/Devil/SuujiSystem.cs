@@ -161,6 +161,7 @@ namespace Codex_Priledex
 		{
 			for (int i = 0; i < this.SuujiList.Count; i++)
 			{
+				this.SuujiList[i].Timer += (float)GV.P_System.GetDeltaTime(true);
 				int num = 0;
 				int x = this.SuujiList[i].X - ConstParam.POINT_HOSEI + GV.GD.MoveData.X + 8;
 				int num2 = this.SuujiList[i].Y - ConstParam.POINT_HOSEI + GV.GD.MoveData.Y - 11;
