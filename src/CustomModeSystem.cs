@@ -5,11 +5,9 @@ using Cobj;
 
 namespace Codex_Priledex
 {
-    // Token: 0x0200029C RID: 668
     public class CustomModeSystem
     {
 
-        // Token: 0x0600118D RID: 4493 RVA: 0x00239144 File Offset: 0x00237344
         public CustomModeSystem()
         {
             int num_posi_x = -90;
@@ -84,7 +82,6 @@ namespace Codex_Priledex
             this.SetumeiMojiTex.SetTexUV(1, 250, 412, 256, 32);
         }
 
-        // Token: 0x0600118E RID: 4494 RVA: 0x002396B4 File Offset: 0x002378B4
         public void Draw(MAINMODE m_mode)
         {
             int num_draw_posi_X = -90;
@@ -154,7 +151,6 @@ namespace Codex_Priledex
             }
         }
 
-        // Token: 0x0600118F RID: 4495 RVA: 0x00239870 File Offset: 0x00237A70
         public int DrawShokiLvContent(int unit_type, int x, int y)
         {
             int result = -1;
@@ -220,7 +216,6 @@ namespace Codex_Priledex
             return result;
         }
 
-        // Token: 0x06001190 RID: 4496 RVA: 0x00239A9C File Offset: 0x00237C9C
         public int DrawContent(int contents_num, int x, int y)
         {
             int unit_type = GAMEDATA.S_Data[CL8G.PlayerSyozoku].C_Data[contents_num].Type;
@@ -321,7 +316,6 @@ namespace Codex_Priledex
             return result;
         }
 
-        // Token: 0x06001191 RID: 4497 RVA: 0x00239E74 File Offset: 0x00238074
         public void UnitLvUp(int card_num)
         {
             int lv_up_reika = (GAMEDATA.S_Data[CL8G.PlayerSyozoku].InitUnitLevel[card_num] + 1) * 10;
@@ -336,7 +330,6 @@ namespace Codex_Priledex
             }
         }
 
-        // Token: 0x06001192 RID: 4498 RVA: 0x00239ECC File Offset: 0x002380CC
         public void UnitKyouka(int card_num)
         {
             if (GAMEDATA.S_Data[CL8G.PlayerSyozoku].C_Data[card_num].UnitLevel_CardList == 0)
@@ -359,7 +352,6 @@ namespace Codex_Priledex
             GAMEDATA.S_Data[CL8G.PlayerSyozoku].C_Data[card_num].Time = 100;
         }
 
-        // Token: 0x06001193 RID: 4499 RVA: 0x0023A048 File Offset: 0x00238248
         public void End()
         {
             if (this.TitleBackTex != null)

@@ -4,10 +4,8 @@ using Cobj;
 
 namespace Codex_Priledex
 {
-	// Token: 0x020002C2 RID: 706
 	public class SuujiSystem
 	{
-		// Token: 0x06001328 RID: 4904 RVA: 0x0024E6E0 File Offset: 0x0024C8E0
 		public SuujiSystem()
 		{
 			this.SuujiTex = new Tex2D[6];
@@ -64,7 +62,6 @@ namespace Codex_Priledex
 				}
 			}
 		}
-		// Token: 0x06001329 RID: 4905 RVA: 0x0024E91C File Offset: 0x0024CB1C
 		public void End()
 		{
 			if (this.SuujiTex != null)
@@ -88,7 +85,6 @@ namespace Codex_Priledex
 				}
 			}
 		}
-		// Token: 0x0600132A RID: 4906 RVA: 0x0024E9B8 File Offset: 0x0024CBB8
 		public void OnlyDraw(int num, int x, int y, int alpha, int number_setnum, bool left_shift)
 		{
 			int num2 = number_setnum;
@@ -156,7 +152,6 @@ namespace Codex_Priledex
 			}
 			this.SuujiTex[num2].ChangeAlpha(255);
 		}
-		// Token: 0x0600132B RID: 4907 RVA: 0x0024EC5C File Offset: 0x0024CE5C
 		public void DrawMapSuuji()
 		{
 			for (int i = 0; i < this.SuujiList.Count; i++)
@@ -204,7 +199,6 @@ namespace Codex_Priledex
 				}
 			}
 		}
-		// Token: 0x0600132C RID: 4908 RVA: 0x0024F014 File Offset: 0x0024D214
 		public void DeleteTargetSuuji(int po_num)
 		{
 			for (int i = 0; i < this.SuujiList.Count; i++)
@@ -221,22 +215,17 @@ namespace Codex_Priledex
 				}
 			}
 		}
-		// Token: 0x0600132D RID: 4909 RVA: 0x0024F09A File Offset: 0x0024D29A
 		public void SetSuuji(int po_num, int num, int x, int y, int type, bool isendflag)
 		{
 			this.SuujiList.Add(new SuujiSystem.Suuji(po_num, num, type, x, y, isendflag));
 		}
 
-		// Token: 0x04001661 RID: 5729
 		public Tex2D[] SuujiTex;
 
-		// Token: 0x04001662 RID: 5730
 		private System.Collections.Generic.List<SuujiSystem.Suuji> SuujiList;
 
-		// Token: 0x0200048F RID: 1167
 		public class Suuji : IDisposable
 		{
-			// Token: 0x06002359 RID: 9049 RVA: 0x00396964 File Offset: 0x00394B64
 			public Suuji(int po_num, int num, int type, int x, int y, bool isflag)
 			{
 				this.PointNum = po_num;
@@ -247,39 +236,29 @@ namespace Codex_Priledex
 				this.Iti = num % 10;
 				this.IsFlag = isflag;
 			}
-			// Token: 0x0600235A RID: 9050 RVA: 0x003969B5 File Offset: 0x00394BB5
 			public void End()
 			{
 				this.Dispose();
 			}
 
-			// Token: 0x0600235B RID: 9051 RVA: 0x000033DB File Offset: 0x000015DB
 			public void Dispose()
 			{
 			}
 
-			// Token: 0x04001AF6 RID: 6902
 			public int X;
 
-			// Token: 0x04001AF7 RID: 6903
 			public int Y;
 
-			// Token: 0x04001AF8 RID: 6904
 			public int Type;
 
-			// Token: 0x04001AF9 RID: 6905
 			public int Jyuu;
 
-			// Token: 0x04001AFA RID: 6906
 			public int Iti;
 
-			// Token: 0x04001AFB RID: 6907
 			public float Timer = 0f;
 
-			// Token: 0x04001AFC RID: 6908
 			public bool IsFlag;
 
-			// Token: 0x04001AFD RID: 6909
 			public int PointNum = -1;
 		}
 	}
