@@ -258,7 +258,7 @@ namespace Codex_Priledex
 
             for (int i = 0; i < 4; i++)
             {
-                if ((int)MD.GetInt(DDT.POINT, base_po, 2 + i) == tar_po) return true;
+                if (MD.GetInt(DDT.POINT, base_po, 2 + i) == tar_po) return true;
             }
             return false;
         }
@@ -357,7 +357,7 @@ namespace Codex_Priledex
             //空白エリアへの計算
             public bool CalcBattleFunc_NoUnitArea(bool is_onlycalc, bool issecond)
             {
-                if ((int)MD.GetInt(DDT.UNIT, Base_Card.Type, 14) >= 6)
+                if (MD.GetInt(DDT.UNIT, Base_Card.Type, 14) >= 6)
                 {
                     if (!is_onlycalc) this.IsAreaChange = true;
                 }
@@ -375,7 +375,7 @@ namespace Codex_Priledex
                             {
                                 Base_Damage += (Base_Card.HP_Max / 10) * Tar_Po.Diffence * 2;
                             }
-                            else if ((int)MD.GetInt(DDT.UNIT, Base_Card.Type, 7) > 0)
+                            else if (MD.GetInt(DDT.UNIT, Base_Card.Type, 7) > 0)
                             {
                                 Base_Damage += (Base_Card.HP_Max / 10) * Tar_Po.Diffence * 2;
                             }
@@ -386,7 +386,7 @@ namespace Codex_Priledex
 
                             if (Base_Card.Status == CardInfo.UnitStatus.KISSYUU)
                             {
-                                Base_Damage = (int)((float)Base_Damage * 1.5f);
+                                Base_Damage = (int)(Base_Damage * 1.5f);
                             }
 
                             Base_HP -= Base_Damage;
@@ -399,7 +399,7 @@ namespace Codex_Priledex
                             {
                                 Base_Damage2 += (Base_Card.HP_Max / 10) * Tar_Po.Diffence * 2;
                             }
-                            else if ((int)MD.GetInt(DDT.UNIT, Base_Card.Type, 7) > 0)
+                            else if (MD.GetInt(DDT.UNIT, Base_Card.Type, 7) > 0)
                             {
                                 Base_Damage2 += (Base_Card.HP_Max / 10) * Tar_Po.Diffence * 2;
                             }
@@ -410,7 +410,7 @@ namespace Codex_Priledex
 
                             if (Base_Card.Status == CardInfo.UnitStatus.KISSYUU)
                             {
-                                Base_Damage2 = (int)((float)Base_Damage2 * 1.5f);
+                                Base_Damage2 = (int)(Base_Damage2 * 1.5f);
                             }
 
                             Base_HP -= Base_Damage2;
@@ -433,7 +433,7 @@ namespace Codex_Priledex
                         {
                             MyDamage += (Base_Card.HP_Max / 10) * Tar_Po.Diffence * 2;
                         }
-                        else if ((int)MD.GetInt(DDT.UNIT, Base_Card.Type, 7) > 0)
+                        else if (MD.GetInt(DDT.UNIT, Base_Card.Type, 7) > 0)
                         {
                             MyDamage += (Base_Card.HP_Max / 10) * Tar_Po.Diffence * 2;
                         }
@@ -444,7 +444,7 @@ namespace Codex_Priledex
 
                         if (Base_Card.Status == CardInfo.UnitStatus.KISSYUU)
                         {
-                            MyDamage = (int)((float)MyDamage * 1.5f);
+                            MyDamage = (int)(MyDamage * 1.5f);
                         }
 
                         firstbasehp -= MyDamage;
@@ -474,11 +474,11 @@ namespace Codex_Priledex
 
                 for (int i = 0; i < ConstParam.POINT_PONUM; i++)
                 {
-                    if ((int)MD.GetInt(DDT.UNIT, Base_Po.Card[i].Type, 11) == 4)
+                    if (MD.GetInt(DDT.UNIT, Base_Po.Card[i].Type, 11) == 4)
                     {
                         baitoushi_hantei_base = true;
                     }
-                    if ((int)MD.GetInt(DDT.UNIT, Tar_Card[i].Type, 11) == 4)
+                    if (MD.GetInt(DDT.UNIT, Tar_Card[i].Type, 11) == 4)
                     {
                         baitoushi_hantei_tar = true;
                     }
@@ -487,13 +487,13 @@ namespace Codex_Priledex
                 //黒騎士チェック
                 float kuroikisi_attack_plus = 1f;
                 float kuroikisi_diffence_plus = 1f;
-                if (s_num == CL8G.PlayerSyozoku && (int)MD.GetInt(DDT.UNIT, Tar_Card[tar_sub_po].Type, 15) == 5)
+                if (s_num == CL8G.PlayerSyozoku && MD.GetInt(DDT.UNIT, Tar_Card[tar_sub_po].Type, 15) == 5)
                 {
                     kuroikisi_attack_plus = 1 + GAMEDATA.Attack_Kuroikiri * 0.35f;
                     kuroikisi_diffence_plus = 1 - GAMEDATA.Diffence_Kuroikiri * 0.25f;
                     if (kuroikisi_diffence_plus < 0.1f) kuroikisi_diffence_plus = 0.1f;
                 }
-                else if ((int)MD.GetInt(DDT.UNIT, Tar_Card[tar_sub_po].Type, 15) == 5 && this.Tar_Po.Syozoku == CL8G.PlayerSyozoku)
+                else if (MD.GetInt(DDT.UNIT, Tar_Card[tar_sub_po].Type, 15) == 5 && this.Tar_Po.Syozoku == CL8G.PlayerSyozoku)
                 {
                     kuroikisi_attack_plus = 1 - GAMEDATA.Diffence_Kuroikiri * 0.25f;
                     kuroikisi_diffence_plus = 1 + GAMEDATA.Attack_Kuroikiri * 0.35f;
@@ -518,7 +518,7 @@ namespace Codex_Priledex
                 Tar_IsBattle[tar_sub_po] = true;
 
                 //インターセプトダメージ追加（通常時）
-                Tar_Seni_Damage[tar_sub_po] = (int)MD.GetInt(DDT.UNIT, Base_Card.Type, 8);
+                Tar_Seni_Damage[tar_sub_po] = MD.GetInt(DDT.UNIT, Base_Card.Type, 8);
 
                 //インターセプトダメージ追加（暗殺者時）
                 if (Base_Card.Status == CardInfo.UnitStatus.SOGEKI)
@@ -545,7 +545,7 @@ namespace Codex_Priledex
                 //ダメージ計算（通）
                 if (Base_Card.Status == CardInfo.UnitStatus.ISSEN && !baitoushi_hantei_tar)
                 {
-                    Tar_Damage[tar_sub_po] = (int)((float)(Base_Card.Attack + Base_Card.AddAttack(true)) * bonus_damage_rate * kuroikisi_attack_plus);
+                    Tar_Damage[tar_sub_po] = (int)((Base_Card.Attack + Base_Card.AddAttack(true)) * bonus_damage_rate * kuroikisi_attack_plus);
                 }
                 else if (Tar_Card[tar_sub_po].Status == CardInfo.UnitStatus.TEPPEKI && !baitoushi_hantei_base)
                 {
@@ -557,7 +557,7 @@ namespace Codex_Priledex
                 }
                 else
                 {
-                    Tar_Damage[tar_sub_po] = (int)((float)(Base_Card.Attack + Base_Card.AddAttack(true)) * kissyuu_rate * bonus_damage_rate * kuroikisi_attack_plus);
+                    Tar_Damage[tar_sub_po] = (int)((Base_Card.Attack + Base_Card.AddAttack(true)) * kissyuu_rate * bonus_damage_rate * kuroikisi_attack_plus);
                 }
 
                 if (Tar_Seni_Damage[tar_sub_po] <= Tar_Card[tar_sub_po].Seni)
@@ -585,7 +585,7 @@ namespace Codex_Priledex
                 {
                     Base_Damage = (int)(((Tar_Card[tar_sub_po].Deffence + Tar_Card[tar_sub_po].AddAttack(false)) * 1.25f) * kuroikisi_diffence_plus);
                 }
-                else if ((int)MD.GetInt(DDT.UNIT, Base_Card.Type, 11) == 5 && CobjFunc.GetRandomNum(0, 10) > 3)//混乱攻撃
+                else if (MD.GetInt(DDT.UNIT, Base_Card.Type, 11) == 5 && CobjFunc.GetRandomNum(0, 10) > 3)//混乱攻撃
                 {
                     Tar_Card[tar_sub_po].Status = CardInfo.UnitStatus.KONRAN;
                     Tar_Card[tar_sub_po].IsTurnEnd = true;
@@ -604,7 +604,7 @@ namespace Codex_Priledex
                 }
 
                 //被ダメ判定＆代理の盾
-                if ((int)MD.GetInt(DDT.UNIT, Base_Card.Type, 7) == 1)
+                if (MD.GetInt(DDT.UNIT, Base_Card.Type, 7) == 1)
                 {
                     if (Tar_Card[tar_sub_po].Type != 10 && !baitoushi_hantei_tar)
                     {
@@ -670,7 +670,7 @@ namespace Codex_Priledex
 
             //==ベース計算
             //計算__装備クラス（石、矢）と反撃ダメージの設定
-            battle_calc.Base_Seni_Damage = (int)MD.GetInt(DDT.UNIT, battle_calc.Base_Card.Type, 13);
+            battle_calc.Base_Seni_Damage = MD.GetInt(DDT.UNIT, battle_calc.Base_Card.Type, 13);
             if (battle_calc.Base_Card.Status == CardInfo.UnitStatus.SOGEKI)
             {
                 battle_calc.Base_Seni_Damage--;
@@ -698,13 +698,13 @@ namespace Codex_Priledex
             {
                 bool iscalc_success = false;
                 bool suuhai = false;
-                if (seiryoku == CL8G.PlayerSyozoku && (int)MD.GetInt(DDT.UNIT, battle_calc.Base_Card.Type, 21) == 2 && GAMEDATA.Skill_UnitType_SkillGet[2] != 0)
+                if (seiryoku == CL8G.PlayerSyozoku && MD.GetInt(DDT.UNIT, battle_calc.Base_Card.Type, 21) == 2 && GAMEDATA.Skill_UnitType_SkillGet[2] != 0)
                 {
                     suuhai = true;
                 }
 
                 //軍隊攻撃！
-                if ((int)MD.GetInt(DDT.UNIT, battle_calc.Base_Card.Type, 20) == 1 || battle_calc.Base_Card.Status == CardInfo.UnitStatus.ISSEN)
+                if (MD.GetInt(DDT.UNIT, battle_calc.Base_Card.Type, 20) == 1 || battle_calc.Base_Card.Status == CardInfo.UnitStatus.ISSEN)
                 {
                     //軍隊攻撃！計算処理
                     isHP0 = true;
@@ -770,7 +770,7 @@ namespace Codex_Priledex
                 //エリア移動判定
                 if (iscalc_success)
                 {
-                    if ((int)MD.GetInt(DDT.UNIT, battle_calc.Base_Card.Type, 14) >= 6)
+                    if (MD.GetInt(DDT.UNIT, battle_calc.Base_Card.Type, 14) >= 6)
                     {
                         isareachange_success = true;
                         resultDamage = 1;
@@ -864,7 +864,7 @@ namespace Codex_Priledex
             if (m_mode != MAINMODE.GAMESTART)
             {
                 //マップに設置できない技術力ユニットのチェック
-                if ((int)MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[base_po].Card[base_subpo].Type, 15) == 3)
+                if (MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[base_po].Card[base_subpo].Type, 15) == 3)
                 {
                     isunitmove = true;
                 }
@@ -885,7 +885,7 @@ namespace Codex_Priledex
 
             for (int i = 0; i < 4; i++)
             {
-                int tar_po = (int)MD.GetInt(DDT.POINT, base_po, 2 + i);
+                int tar_po = MD.GetInt(DDT.POINT, base_po, 2 + i);
 
                 if (tar_po != -1)
                 {
@@ -948,7 +948,7 @@ namespace Codex_Priledex
 
                 for (int s = 0; s < ConstParam.POINT_PONUM; s++)
                 {
-                    if ((int)MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[p_num].Card[s].Type, 15) == 4)
+                    if (MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[p_num].Card[s].Type, 15) == 4)
                     {
                         takakutyou_checked_first = true;
                     }
@@ -959,7 +959,7 @@ namespace Codex_Priledex
                     for (int wakunum = 0; wakunum < 4; wakunum++)
                     {
 
-                        int tar_po = (int)MD.GetInt(DDT.POINT, p_num, 2 + wakunum);
+                        int tar_po = MD.GetInt(DDT.POINT, p_num, 2 + wakunum);
 
                         if (tar_po != -1)
                         {
@@ -988,7 +988,7 @@ namespace Codex_Priledex
 
                 for (int u = 0; u < 4; u++)
                 {
-                    int tar_po_no_wakucheck = (int)MD.GetInt(DDT.POINT, p_num, 2 + u);
+                    int tar_po_no_wakucheck = MD.GetInt(DDT.POINT, p_num, 2 + u);
 
                     if (tar_po_no_wakucheck != -1)
                     {
@@ -999,7 +999,7 @@ namespace Codex_Priledex
 
                             for (int s = 0; s < ConstParam.POINT_PONUM; s++)
                             {
-                                if ((int)MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[tar_po_no_wakucheck].Card[s].Type, 15) == 4)
+                                if (MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[tar_po_no_wakucheck].Card[s].Type, 15) == 4)
                                 {
                                     takakutyou_checked_first = true;
                                 }
@@ -1068,8 +1068,8 @@ namespace Codex_Priledex
             }
 
             //残り迎撃を計算
-            if (!isbonus_attack) base_po.Card[base_subpo].Seni -= (int)MD.GetInt(DDT.UNIT, base_po.Card[base_subpo].Type, 13);
-            if (base_po.Card[base_subpo].Seni < (int)MD.GetInt(DDT.UNIT, base_po.Card[base_subpo].Type, 13))
+            if (!isbonus_attack) base_po.Card[base_subpo].Seni -= MD.GetInt(DDT.UNIT, base_po.Card[base_subpo].Type, 13);
+            if (base_po.Card[base_subpo].Seni < MD.GetInt(DDT.UNIT, base_po.Card[base_subpo].Type, 13))
             {
                 base_po.Card[base_subpo].IsTurnEnd = true; //迎撃不能になったら行動不能になる
                 if (base_po.Card[base_subpo].Status == CardInfo.UnitStatus.KISSYUU)
@@ -1124,7 +1124,7 @@ namespace Codex_Priledex
                     CL7M.SkillGetSound.Play();
                 }
 
-                int hanteiisclear = (int)MD.GetInt(DDT.POINT, to_po.PointNum, 23);
+                int hanteiisclear = MD.GetInt(DDT.POINT, to_po.PointNum, 23);
                 bool essign_clearmati = true;
                 if (seiryoku == CL8G.PlayerSyozoku && hanteiisclear != -1)
                 {
@@ -1236,8 +1236,8 @@ namespace Codex_Priledex
         {
             float add_reika = 1f;
             if (hp0_unit.Type == 27) add_reika = 0.2f;
-            if ((int)MD.GetInt(DDT.UNIT, hp0_unit.Type, 15) == 3) add_reika = 0.4f;
-            else if ((int)MD.GetInt(DDT.UNIT, hp0_unit.Type, 15) == 5) add_reika = 2.2f;
+            if (MD.GetInt(DDT.UNIT, hp0_unit.Type, 15) == 3) add_reika = 0.4f;
+            else if (MD.GetInt(DDT.UNIT, hp0_unit.Type, 15) == 5) add_reika = 2.2f;
 
             //プレイヤースキルチェック
             if (win_seiryoku == CL8G.PlayerSyozoku)
@@ -1257,8 +1257,8 @@ namespace Codex_Priledex
         public static void MoveSet(int from_ponum, int from_sub, int to_ponum, int to_sub)
         {
             GAMEDATA.P_Data[to_ponum].Card[to_sub].SetData(GAMEDATA.P_Data[from_ponum].Card[from_sub], false, GAMEDATA.P_Data[from_ponum].Syozoku);
-            GAMEDATA.P_Data[to_ponum].Card[to_sub].Seni -= (int)MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[to_ponum].Card[to_sub].Type, 13);
-            if (GAMEDATA.P_Data[to_ponum].Card[to_sub].Seni < (int)MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[to_ponum].Card[to_sub].Type, 13))
+            GAMEDATA.P_Data[to_ponum].Card[to_sub].Seni -= MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[to_ponum].Card[to_sub].Type, 13);
+            if (GAMEDATA.P_Data[to_ponum].Card[to_sub].Seni < MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[to_ponum].Card[to_sub].Type, 13))
             {
                 GAMEDATA.P_Data[to_ponum].Card[to_sub].IsTurnEnd = true;
             }
@@ -1277,8 +1277,8 @@ namespace Codex_Priledex
             {
                 if (cards[i].UnitLevel_CardList != 0)
                 {
-                    int unittype = (int)MD.GetInt(DDT.UNIT, cards[i].Type, 19);
-                    if ((int)MD.GetInt(DDT.UNIT, cards[i].Type, 15) == 4)
+                    int unittype = MD.GetInt(DDT.UNIT, cards[i].Type, 19);
+                    if (MD.GetInt(DDT.UNIT, cards[i].Type, 15) == 4)
                     {
                         cards[i].Time += (int)(4 * hanteinum);
                     }
@@ -1290,7 +1290,7 @@ namespace Codex_Priledex
                     {
                         cards[i].Time += (int)(20f * hanteinum);
                     }
-                    else if ((int)MD.GetInt(DDT.UNIT, cards[i].Type, 15) == 0)
+                    else if (MD.GetInt(DDT.UNIT, cards[i].Type, 15) == 0)
                     {
                         cards[i].Time += (int)((15 + cards[i].Hosei) * hanteinum);
                         if (s_num == CL8G.PlayerSyozoku && GAMEDATA.Skill_Jyunbi_Up_Bonus[0] != 0)
@@ -1333,7 +1333,7 @@ namespace Codex_Priledex
                 {
                     for (int c = 0; c < ConstParam.POINT_PONUM; c++)
                     {
-                        int u_kinou = (int)MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[p].Card[c].Type, 19);
+                        int u_kinou = MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[p].Card[c].Type, 19);
 
                         if (u_kinou == 1 || u_kinou == 3)
                         {
@@ -1409,7 +1409,7 @@ namespace Codex_Priledex
             {
                 float value = 1f * (0.75f + 0.35f * pdata.Card[sub_num].UnitLevel_Setted);
 
-                switch ((int)MD.GetInt(DDT.UNIT, pdata.Card[sub_num].Type, 19))
+                switch (MD.GetInt(DDT.UNIT, pdata.Card[sub_num].Type, 19))
                 {
                     case 2:
                         Gijyuturate = 1;
@@ -1418,7 +1418,7 @@ namespace Codex_Priledex
                         GAMEDATA.P_Data[po_num].Gijyutu_ForCalc = Gijyuturate;
 
                         //迎撃判定
-                        int syuruikate = (int)MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[po_num].Card[anotherWakusoubi].Type, 15);
+                        int syuruikate = MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[po_num].Card[anotherWakusoubi].Type, 15);
                         if (syuruikate == 0 || syuruikate == 1 || syuruikate == 2)
                         {
                             //軍部対策で判定を入れてある
@@ -1439,7 +1439,7 @@ namespace Codex_Priledex
                     case 3:
 
                         //迎撃判定
-                        int syuruikate2 = (int)MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[po_num].Card[anotherWakusoubi].Type, 15);
+                        int syuruikate2 = MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[po_num].Card[anotherWakusoubi].Type, 15);
                         if ((syuruikate2 == 0 || syuruikate2 == 1 || syuruikate2 == 2)
                             && GAMEDATA.P_Data[po_num].Card[anotherWakusoubi].BaseCardListNum >= 0)
                         {
@@ -1461,7 +1461,7 @@ namespace Codex_Priledex
                     case 4:
 
                         //迎撃判定
-                        int syuruikate3 = (int)MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[po_num].Card[anotherWakusoubi].Type, 15);
+                        int syuruikate3 = MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[po_num].Card[anotherWakusoubi].Type, 15);
                         if ((syuruikate3 == 0 || syuruikate3 == 1 || syuruikate3 == 2)
                             && GAMEDATA.P_Data[po_num].Card[anotherWakusoubi].BaseCardListNum >= 0)
                         {
@@ -1484,7 +1484,7 @@ namespace Codex_Priledex
                     case 5:
                         GAMEDATA.P_Data[po_num].Hatten_ForExpCalc += (int)(8f * value);
                         //迎撃判定
-                        int syuruikate5 = (int)MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[po_num].Card[anotherWakusoubi].Type, 15);
+                        int syuruikate5 = MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[po_num].Card[anotherWakusoubi].Type, 15);
                         if (syuruikate5 == 0 || syuruikate5 == 1 || syuruikate5 == 2)
                         {
                             GAMEDATA.P_Data[po_num].Card[anotherWakusoubi].Seni += 1;
@@ -1583,9 +1583,9 @@ namespace Codex_Priledex
             for (int unitnum = 0; unitnum < ConstParam.UNIT_NO; unitnum++)
             {
 
-                if ((int)MD.GetInt(DDT.UNIT, unitnum, 2) <= GAMEDATA.S_Data[s_num].Gijyutu)
+                if (MD.GetInt(DDT.UNIT, unitnum, 2) <= GAMEDATA.S_Data[s_num].Gijyutu)
                 {
-                    int newunit = (int)MD.GetInt(DDT.UNIT, unitnum, 19);
+                    int newunit = MD.GetInt(DDT.UNIT, unitnum, 19);
 
                     if (newunit == -1)
                     {
@@ -1651,7 +1651,7 @@ namespace Codex_Priledex
                     for (int i = 0; i < card.Count; i++)
                     {
                         cardnum = card[i];
-                        if ((int)MD.GetInt(DDT.UNIT, cardnum, 1) == 1)
+                        if (MD.GetInt(DDT.UNIT, cardnum, 1) == 1)
                         {
                             setokunit.Add(card[i]);
                         }
@@ -1663,7 +1663,7 @@ namespace Codex_Priledex
                     for (int i = 0; i < card.Count; i++)
                     {
                         cardnum = card[i];
-                        if ((int)MD.GetInt(DDT.UNIT, cardnum, 1) == 0)
+                        if (MD.GetInt(DDT.UNIT, cardnum, 1) == 0)
                         {
                             setokunit.Add(card[i]);
                         }
@@ -1684,7 +1684,7 @@ namespace Codex_Priledex
                     for (int i = 0; i < card.Count; i++)
                     {
                         cardnum = card[i];
-                        if ((int)MD.GetInt(DDT.UNIT, cardnum, 1) == 1)
+                        if (MD.GetInt(DDT.UNIT, cardnum, 1) == 1)
                         {
                             setokunit.Add(card[i]);
                         }
@@ -1696,7 +1696,7 @@ namespace Codex_Priledex
                     for (int i = 0; i < card.Count; i++)
                     {
                         cardnum = card[i];
-                        if ((int)MD.GetInt(DDT.UNIT, cardnum, 1) == 0)
+                        if (MD.GetInt(DDT.UNIT, cardnum, 1) == 0)
                         {
                             setokunit.Add(card[i]);
                         }
@@ -1735,14 +1735,14 @@ namespace Codex_Priledex
 
                     if (isbattle == 0)
                     {
-                        if ((int)MD.GetInt(DDT.UNIT, syurui, 1) == 1)
+                        if (MD.GetInt(DDT.UNIT, syurui, 1) == 1)
                         {
                             syukeicount++;
                         }
                     }
                     else
                     {
-                        if ((int)MD.GetInt(DDT.UNIT, syurui, 1) == 1)
+                        if (MD.GetInt(DDT.UNIT, syurui, 1) == 1)
                         {
                             syukeicount++;
                         }
@@ -1770,8 +1770,8 @@ namespace Codex_Priledex
 
             for (int i = 0; i < GAMEDATA.S_Data[s_num].PointNum.Count; i++)
             {
-                ret_po.X += (int)MD.GetInt(DDT.POINT, GAMEDATA.S_Data[s_num].PointNum[i], 0);
-                ret_po.Y += (int)MD.GetInt(DDT.POINT, GAMEDATA.S_Data[s_num].PointNum[i], 1);
+                ret_po.X += MD.GetInt(DDT.POINT, GAMEDATA.S_Data[s_num].PointNum[i], 0);
+                ret_po.Y += MD.GetInt(DDT.POINT, GAMEDATA.S_Data[s_num].PointNum[i], 1);
             }
             ret_po.X /= GAMEDATA.S_Data[s_num].PointNum.Count;
             ret_po.Y /= GAMEDATA.S_Data[s_num].PointNum.Count;

@@ -172,7 +172,7 @@ namespace Codex_Priledex
 
                             case 0://UNIT
                                 int tmp_unitnum = int.Parse((string)GAMEDATA.DATA[6][gekiha_seiryoku[j], 1]);
-                                string tmp_name = (string)MD.GetName(DDT.UNIT, tmp_unitnum);
+                                string tmp_name = MD.GetName(DDT.UNIT, tmp_unitnum);
                                 int tmp_lv = nanido[gekiha_playnum[j]];
                                 if (GAMEDATA.Skill_UnitLvUp[tmp_unitnum] < tmp_lv)
                                     GAMEDATA.Skill_UnitLvUp[tmp_unitnum] = tmp_lv;
@@ -200,7 +200,7 @@ namespace Codex_Priledex
                             case 4:
 
                                 int tmp_getlv = nanido[gekiha_playnum[j]];
-                                GAMEDATA.Skill_Get_Gijyutu_Rate = 1.0f + ((float)tmp_getlv * 0.5f);
+                                GAMEDATA.Skill_Get_Gijyutu_Rate = 1.0f + (tmp_getlv * 0.5f);
                                 break;
                             case 5:
 
@@ -308,7 +308,7 @@ namespace Codex_Priledex
                 switch (int.Parse((string)GAMEDATA.DATA[6][gekiha_seiryoku[i], 0]))
                 {
                     case 0://ユニットのレベル上昇
-                        string tmp_unitname = (string)MD.GetName(DDT.UNIT, int.Parse((string)GAMEDATA.DATA[6][gekiha_seiryoku[i], 1]));
+                        string tmp_unitname = MD.GetName(DDT.UNIT, int.Parse((string)GAMEDATA.DATA[6][gekiha_seiryoku[i], 1]));
                         int tmpnum = -1;
                         switch (nanido[gekiha_playnum[i]])
                         {
@@ -806,11 +806,11 @@ namespace Codex_Priledex
                         {
                             if (GAMEDATA.P_Data[RP_Enemy[i].PointNum].Syozoku == CL8G.PlayerSyozoku && CL8G.GameLevel >= 2)
                             {
-                                status = ((float)this.Power_AttackSingle * 3) / (float)RP_Enemy[i].Power_DiffenceSingle;
+                                status = ((float)this.Power_AttackSingle * 3) / RP_Enemy[i].Power_DiffenceSingle;
                             }
                             else
                             {
-                                status = (float)this.Power_AttackSingle / (float)RP_Enemy[i].Power_DiffenceSingle;
+                                status = this.Power_AttackSingle / (float)RP_Enemy[i].Power_DiffenceSingle;
                             }
                         }
                         else
@@ -843,7 +843,7 @@ namespace Codex_Priledex
                             int num2 = RP_Enemy[i].PointNum;
                             float status2 = 0;
                             if (this.Power_DiffenceAll != 0)
-                                status2 = (float)RP_Enemy[i].Power_AttackSingle / (float)this.Power_DiffenceSingle;
+                                status2 = RP_Enemy[i].Power_AttackSingle / (float)this.Power_DiffenceSingle;
                             else
                                 status2 = RP_Enemy[i].Power_AttackSingle;
                             if (DiffenceTarget == -1)
@@ -1786,7 +1786,7 @@ namespace Codex_Priledex
                                 {
                                     if (time < cur_card.Time)
                                         time = cur_card.Time;
-                                    woundsrate = (float)(GAMEDATA.P_Data[this.PoList[i].PointNum].Card[j].HP) / (float)(GAMEDATA.P_Data[this.PoList[i].PointNum].Card[j].HP_Max);
+                                    woundsrate = GAMEDATA.P_Data[this.PoList[i].PointNum].Card[j].HP / (float)(GAMEDATA.P_Data[this.PoList[i].PointNum].Card[j].HP_Max);
                                 }
                                 if (MD.GetInt(DDT.UNIT, cur_card.Type, 7) >= 1)
                                     IsSkillTime = true;
@@ -2248,8 +2248,8 @@ namespace Codex_Priledex
 
                 GAMEDATA.S_Data[seiryoku].Gijyutu = GAMEDATA.S_Data[seiryoku].Gijyutu - GAMEDATA.S_Data[seiryoku].C_Data[num3].Gijyutu;
 
-                float aarete = 1.0f + ((float)GAMEDATA.S_Data[seiryoku].C_Data[num3].UnitLevel_CardList * 0.5f);
-                GAMEDATA.S_Data[seiryoku].C_Data[num3].Gijyutu = (int)((float)MD.GetInt(DDT.UNIT, GAMEDATA.S_Data[seiryoku].C_Data[num3].Type, 2) * aarete);
+                float aarete = 1.0f + (GAMEDATA.S_Data[seiryoku].C_Data[num3].UnitLevel_CardList * 0.5f);
+                GAMEDATA.S_Data[seiryoku].C_Data[num3].Gijyutu = (int)(MD.GetInt(DDT.UNIT, GAMEDATA.S_Data[seiryoku].C_Data[num3].Type, 2) * aarete);
 
                 return false;
 

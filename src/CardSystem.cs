@@ -346,7 +346,7 @@ namespace Codex_Priledex
 			DMAIN_MY scoped1;
 			int charaSelScoped1;
 			scoped1 = ((DMAIN_MY)CL8MC.GetCurSMode ());
-			charaSelScoped1 = (int)CL8MC.GetCurSMode ();
+			charaSelScoped1 = CL8MC.GetCurSMode ();
 
 
 

@@ -11,7 +11,7 @@ namespace Codex_Priledex
         public CustomModeSystem()
         {
             int num_posi_x = -90;
-            this.ItemButton = new CobjButton[(int)ConstParam.CARD_MAX];
+            this.ItemButton = new CobjButton[ConstParam.CARD_MAX];
             for (int i = 0; i < 2; i++)
             {
                 for (int j = 0; j < 12; j++)
@@ -35,7 +35,7 @@ namespace Codex_Priledex
             this.LvItemButton = new CobjButton[16];
             for (int i = 0; i < 16; i++)
             {
-                this.LvItemButton[i] = new CobjButton((short)0,
+                this.LvItemButton[i] = new CobjButton(0,
                                         160 + num_posi_x + 510,
                                         116 + (i - 4) * 34 + 27,
                                         256,
@@ -48,7 +48,7 @@ namespace Codex_Priledex
                 this.LvItemButton[i].SetTexUV(CobjButton.ButtonStatus.DOWN, 512, 192);
                 this.LvItemButton[i].SetTexUV(CobjButton.ButtonStatus.CLICK, 512, 192);
                 this.LvItemButton[i].SetTexUV(CobjButton.ButtonStatus.NOUSE_0, 256, 224);
-                this.LvItemButton[i].ChangeAlpha((short)120);
+                this.LvItemButton[i].ChangeAlpha(120);
             }
 
             this.TitleBackTex = new Tex2D(4, 1, 120f, 65f, 512, 64);
@@ -291,7 +291,7 @@ namespace Codex_Priledex
                 }
             }
             this.ContentsText[tmp_flag].SetMessage(syoukai_moji, false);
-            this.ContentsText[tmp_flag].ChangePosition((float)(x + 35), (float)(y + 14));
+            this.ContentsText[tmp_flag].ChangePosition(x + 35, y + 14);
             this.ContentsText[tmp_flag].Draw();
             this.CostText[tmp_flag].ChangePosition(x + 213, y + 13);
             if (GAMEDATA.S_Data[CL8G.PlayerSyozoku].C_Data[contents_num].Type == ConstParam.UNIT_NO)
@@ -347,8 +347,8 @@ namespace Codex_Priledex
                 GAMEDATA.S_Data[CL8G.PlayerSyozoku].C_Data[card_num].LevelUpForCardList(true, true, true, -1, CL8G.PlayerSyozoku);
             }
             GAMEDATA.S_Data[CL8G.PlayerSyozoku].Gijyutu -= GAMEDATA.S_Data[CL8G.PlayerSyozoku].C_Data[card_num].Gijyutu;
-            float kyouka_mag = 1f + (float)GAMEDATA.S_Data[CL8G.PlayerSyozoku].C_Data[card_num].UnitLevel_CardList * 0.5f;
-            GAMEDATA.S_Data[CL8G.PlayerSyozoku].C_Data[card_num].Gijyutu = (int)((float)MD.GetInt(DDT.UNIT, GAMEDATA.S_Data[CL8G.PlayerSyozoku].C_Data[card_num].Type, 2) * kyouka_mag);
+            float kyouka_mag = 1f + GAMEDATA.S_Data[CL8G.PlayerSyozoku].C_Data[card_num].UnitLevel_CardList * 0.5f;
+            GAMEDATA.S_Data[CL8G.PlayerSyozoku].C_Data[card_num].Gijyutu = (int)(MD.GetInt(DDT.UNIT, GAMEDATA.S_Data[CL8G.PlayerSyozoku].C_Data[card_num].Type, 2) * kyouka_mag);
             GAMEDATA.S_Data[CL8G.PlayerSyozoku].C_Data[card_num].Time = 100;
         }
 

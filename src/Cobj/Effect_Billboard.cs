@@ -231,7 +231,7 @@ namespace Cobj
                     atmp = EffectData[effectnum].UseAlpha[0] - EffectData[effectnum].UseAlpha[framenum];
                     ftime = EffectData[effectnum].UseFrameTime[framenum];
                     itmptime = time / ftime;
-                    alpha = (int)((float)EffectData[effectnum].UseAlpha[framenum] + ((float)atmp * itmptime));
+                    alpha = (int)(EffectData[effectnum].UseAlpha[framenum] + (atmp * itmptime));
                 }
 
             }
@@ -241,7 +241,7 @@ namespace Cobj
                 atmp = EffectData[effectnum].UseAlpha[framenum + 1] - EffectData[effectnum].UseAlpha[framenum];
                 ftime = EffectData[effectnum].UseFrameTime[framenum];
                 itmptime = time / ftime;
-                alpha = (int)((float)EffectData[effectnum].UseAlpha[framenum] + ((float)atmp * itmptime));
+                alpha = (int)(EffectData[effectnum].UseAlpha[framenum] + (atmp * itmptime));
 
             }
             return alpha;
