@@ -606,7 +606,7 @@ namespace Codex_Priledex
                 //被ダメ判定＆代理の盾
                 if (MD.GetInt(DDT.UNIT, Base_Card.Type, 7) == 1)
                 {
-                    if (Tar_Card[tar_sub_po].Type != 10 && !baitoushi_hantei_tar)
+                    if (Tar_Card[tar_sub_po].Type != (int)EUnit.ヘビンセント && !baitoushi_hantei_tar)
                     {
                         Base_Damage = 0;
                     }
@@ -864,7 +864,7 @@ namespace Codex_Priledex
             if (m_mode != MAINMODE.GAMESTART)
             {
                 //マップに設置できない技術力ユニットのチェック
-                if (MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[base_po].Card[base_subpo].Type, 15) == 3)
+                if (MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[base_po].Card[base_subpo].Type, 15) == (int)EUniqueUnitType.SPY)
                 {
                     isunitmove = true;
                 }
@@ -948,7 +948,7 @@ namespace Codex_Priledex
 
                 for (int s = 0; s < ConstParam.POINT_PONUM; s++)
                 {
-                    if (MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[p_num].Card[s].Type, 15) == 4)
+                    if (MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[p_num].Card[s].Type, 15) == (int)EUniqueUnitType.MAP)
                     {
                         takakutyou_checked_first = true;
                     }
@@ -999,7 +999,7 @@ namespace Codex_Priledex
 
                             for (int s = 0; s < ConstParam.POINT_PONUM; s++)
                             {
-                                if (MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[tar_po_no_wakucheck].Card[s].Type, 15) == 4)
+                                if (MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[tar_po_no_wakucheck].Card[s].Type, 15) == (int)EUniqueUnitType.MAP)
                                 {
                                     takakutyou_checked_first = true;
                                 }
@@ -1236,7 +1236,7 @@ namespace Codex_Priledex
         {
             float add_reika = 1f;
             if (hp0_unit.Type == 27) add_reika = 0.2f;
-            if (MD.GetInt(DDT.UNIT, hp0_unit.Type, 15) == 3) add_reika = 0.4f;
+            if (MD.GetInt(DDT.UNIT, hp0_unit.Type, 15) == (int)EUniqueUnitType.SPY) add_reika = 0.4f;
             else if (MD.GetInt(DDT.UNIT, hp0_unit.Type, 15) == 5) add_reika = 2.2f;
 
             //プレイヤースキルチェック
@@ -1278,7 +1278,7 @@ namespace Codex_Priledex
                 if (cards[i].UnitLevel_CardList != 0)
                 {
                     int unittype = MD.GetInt(DDT.UNIT, cards[i].Type, 19);
-                    if (MD.GetInt(DDT.UNIT, cards[i].Type, 15) == 4)
+                    if (MD.GetInt(DDT.UNIT, cards[i].Type, 15) == (int)EUniqueUnitType.MAP)
                     {
                         cards[i].Time += (int)(4 * hanteinum);
                     }
@@ -1290,7 +1290,7 @@ namespace Codex_Priledex
                     {
                         cards[i].Time += (int)(20f * hanteinum);
                     }
-                    else if (MD.GetInt(DDT.UNIT, cards[i].Type, 15) == 0)
+                    else if (MD.GetInt(DDT.UNIT, cards[i].Type, 15) == (int)EUniqueUnitType.SOLDIER)
                     {
                         cards[i].Time += (int)((15 + cards[i].Hosei) * hanteinum);
                         if (s_num == CL8G.PlayerSyozoku && GAMEDATA.Skill_Jyunbi_Up_Bonus[0] != 0)
@@ -1298,7 +1298,7 @@ namespace Codex_Priledex
                             cards[i].Time += (int)(7.5f * GAMEDATA.Skill_Jyunbi_Up_Bonus[0]);
                         }
                     }
-                    else if (cards[i].Type == 3)
+                    else if (cards[i].Type == (int)EUnit.ビロワ)
                     {
                         cards[i].Time += (int)((18 + cards[i].Hosei) * hanteinum);
                         if (s_num == CL8G.PlayerSyozoku && GAMEDATA.Skill_Jyunbi_Up_Bonus[1] != 0)
@@ -1419,7 +1419,7 @@ namespace Codex_Priledex
 
                         //迎撃判定
                         int syuruikate = MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[po_num].Card[anotherWakusoubi].Type, 15);
-                        if (syuruikate == 0 || syuruikate == 1 || syuruikate == 2)
+                        if (syuruikate == (int)EUniqueUnitType.SOLDIER || syuruikate == (int)EUniqueUnitType.MIXGENE || syuruikate == (int)EUniqueUnitType.DANMUKI)
                         {
                             //軍部対策で判定を入れてある
 
@@ -1440,7 +1440,7 @@ namespace Codex_Priledex
 
                         //迎撃判定
                         int syuruikate2 = MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[po_num].Card[anotherWakusoubi].Type, 15);
-                        if ((syuruikate2 == 0 || syuruikate2 == 1 || syuruikate2 == 2)
+                        if ((syuruikate2 == (int)EUniqueUnitType.SOLDIER || syuruikate2 == (int)EUniqueUnitType.MIXGENE || syuruikate2 == (int)EUniqueUnitType.DANMUKI)
                             && GAMEDATA.P_Data[po_num].Card[anotherWakusoubi].BaseCardListNum >= 0)
                         {
                             CardInfo arrthrough = GAMEDATA.S_Data[s_num].C_Data[GAMEDATA.P_Data[po_num].Card[anotherWakusoubi].BaseCardListNum];
@@ -1462,7 +1462,7 @@ namespace Codex_Priledex
 
                         //迎撃判定
                         int syuruikate3 = MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[po_num].Card[anotherWakusoubi].Type, 15);
-                        if ((syuruikate3 == 0 || syuruikate3 == 1 || syuruikate3 == 2)
+                        if ((syuruikate3 == (int)EUniqueUnitType.SOLDIER || syuruikate3 == (int)EUniqueUnitType.MIXGENE || syuruikate3 == (int)EUniqueUnitType.DANMUKI)
                             && GAMEDATA.P_Data[po_num].Card[anotherWakusoubi].BaseCardListNum >= 0)
                         {
                             CardInfo arrthrough = GAMEDATA.S_Data[s_num].C_Data[GAMEDATA.P_Data[po_num].Card[anotherWakusoubi].BaseCardListNum];
@@ -1485,7 +1485,7 @@ namespace Codex_Priledex
                         GAMEDATA.P_Data[po_num].Hatten_ForExpCalc += (int)(8f * value);
                         //迎撃判定
                         int syuruikate5 = MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[po_num].Card[anotherWakusoubi].Type, 15);
-                        if (syuruikate5 == 0 || syuruikate5 == 1 || syuruikate5 == 2)
+                        if (syuruikate5 == (int)EUniqueUnitType.SOLDIER || syuruikate5 == (int)EUniqueUnitType.MIXGENE || syuruikate5 == (int)EUniqueUnitType.DANMUKI)
                         {
                             GAMEDATA.P_Data[po_num].Card[anotherWakusoubi].Seni += 1;
                             if (GAMEDATA.P_Data[po_num].Card[anotherWakusoubi].Seni > GAMEDATA.P_Data[po_num].Card[anotherWakusoubi].Seni_Max)

@@ -1047,7 +1047,7 @@ namespace Codex_Priledex
                 for (i = 0; i < S_Data.C_Data.Count; i++)
                 {
                     int UNum = S_Data.C_Data[i].CardType;
-                    if (MD.GetInt(DDT.UNIT, UNum, 15) != 4 && MD.GetInt(DDT.UNIT, UNum, 15) != 3)
+                    if (MD.GetInt(DDT.UNIT, UNum, 15) != (int)EUniqueUnitType.MAP && MD.GetInt(DDT.UNIT, UNum, 15) != (int)EUniqueUnitType.SPY)
                     {
                         if (CardList.Count == 0)
                             CardList.Add(this.S_Data.C_Data[i]);
@@ -1377,9 +1377,9 @@ namespace Codex_Priledex
                     int tmp_getFlag = MD.GetInt(DDT.UNIT, i, 19);
                     int tmp_Unique = MD.GetInt(DDT.UNIT, i, 15);
 
-                    if (tmp_Unique != 3 && tmp_Unique != 4 && tmp_getFlag == 0)
+                    if (tmp_Unique != (int)EUniqueUnitType.SPY && tmp_Unique != (int)EUniqueUnitType.MAP && tmp_getFlag == 0)
                     {
-                        if (upi < 3 && tmp_level == 1 && tmp_Unique != 3)
+                        if (upi < 3 && tmp_level == 1 && tmp_Unique != (int)EUniqueUnitType.SPY)
                         {
                             pre_cardlist.Add(i);
                         }
@@ -1432,7 +1432,7 @@ namespace Codex_Priledex
                 //手持ちのスパイのみ詰め込み
                 for (i = 0; i < S_Data.C_Data.Count; i++)
                 {
-                    if (MD.GetInt(DDT.UNIT, S_Data.C_Data[i].CardType, 15) == 3)
+                    if (MD.GetInt(DDT.UNIT, S_Data.C_Data[i].CardType, 15) == (int)EUniqueUnitType.SPY)
                     {
                         using_card_list.Add(card[(S_Data.C_Data[i].CardNum)]);
                         using_card_tf.Add(false);
@@ -1531,11 +1531,11 @@ namespace Codex_Priledex
 
                     int cur_on = 0;
 
-                    if (MD.GetInt(DDT.UNIT, cur_point1, 15) == 2 || MD.GetInt(DDT.UNIT, cur_point2, 15) == 2)
+                    if (MD.GetInt(DDT.UNIT, cur_point1, 15) == (int)EUniqueUnitType.DANMUKI || MD.GetInt(DDT.UNIT, cur_point2, 15) == (int)EUniqueUnitType.DANMUKI)
                         cur_on = 1;
                     else if(cur_point1 == ConstParam.UNIT_NO && cur_point2 == ConstParam.UNIT_NO && using_point_list[i].DiffenceTarget_Rate >= 1)
                         cur_on = 2;
-                    else if(MD.GetInt(DDT.UNIT, cur_point1, 15) == 0 || MD.GetInt(DDT.UNIT, cur_point1, 15) == 1)
+                    else if(MD.GetInt(DDT.UNIT, cur_point1, 15) == (int)EUniqueUnitType.SOLDIER || MD.GetInt(DDT.UNIT, cur_point1, 15) == (int)EUniqueUnitType.MIXGENE)
                         cur_on = 3;
 
 
@@ -1592,14 +1592,14 @@ namespace Codex_Priledex
                 for (i = 0; i < ConstParam.CARD_MAX; i++)
                 {
                     CardInfo cur_card = GAMEDATA.S_Data[seiryoku].C_Data[i];
-                    if (MD.GetInt(DDT.UNIT, cur_card.Type, 15) == 4 && cur_card.CurNumUnitSetted >= 1)
+                    if (MD.GetInt(DDT.UNIT, cur_card.Type, 15) == (int)EUniqueUnitType.MAP && cur_card.CurNumUnitSetted >= 1)
                         return;
                 }
 
                 //使えるカードを取り出す
                 for (i = 0; i < S_Data.C_Data.Count; i++)
                 {
-                    if (MD.GetInt(DDT.UNIT, S_Data.C_Data[i].CardType, 15) != 4 && card[S_Data.C_Data[i].CardNum].CurNumUnitSetted < 1 && card[S_Data.C_Data[i].CardNum].Time == 100)
+                    if (MD.GetInt(DDT.UNIT, S_Data.C_Data[i].CardType, 15) != (int)EUniqueUnitType.MAP && card[S_Data.C_Data[i].CardNum].CurNumUnitSetted < 1 && card[S_Data.C_Data[i].CardNum].Time == 100)
                     {
                         using_card_list.Add(S_Data.C_Data[i].CardNum);
                         break;
@@ -2048,7 +2048,7 @@ namespace Codex_Priledex
                         for (int j = 0; j < ConstParam.POINT_PONUM; j++)
                         {
                             int cur_cardnum = MD.GetInt(DDT.UNIT, this.PoList[i].UnitType[j], 15);
-                            if (cur_cardnum != 4 && cur_cardnum != -1 && GAMEDATA.P_Data[this.PoList[i].PointNum].Card[j].IsTurnEnd == false)
+                            if (cur_cardnum != (int)EUniqueUnitType.MAP && cur_cardnum != -1 && GAMEDATA.P_Data[this.PoList[i].PointNum].Card[j].IsTurnEnd == false)
                             {
                                 int cur_base = GAMEDATA.P_Data[this.PoList[i].PointNum].Card[j].BaseCardListNum;
                                 if (cur_base >= -1)
@@ -2115,7 +2115,7 @@ namespace Codex_Priledex
                     bool rintai = false;
                     for (int j = 0; j < ConstParam.POINT_PONUM; j++)
                     {
-                        if (MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[this.PoList[i].PointNum].Card[j].Type, 15) == 4)
+                        if (MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[this.PoList[i].PointNum].Card[j].Type, 15) == (int)EUniqueUnitType.MAP)
                             rintai = true;
                     }
 
@@ -2152,7 +2152,7 @@ namespace Codex_Priledex
                         rintai = false;
                         for (int k = 0; k < ConstParam.POINT_PONUM; k++)
                         {
-                            if (MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[num].Card[k].Type, 15) == 4)
+                            if (MD.GetInt(DDT.UNIT, GAMEDATA.P_Data[num].Card[k].Type, 15) == (int)EUniqueUnitType.MAP)
                                 rintai = true;
                         }
 
@@ -2200,7 +2200,7 @@ namespace Codex_Priledex
                 for (int i = 0; i < card.Length; i++)
                 {
                     int cur_uunq = MD.GetInt(DDT.UNIT, card[i].Type, 15);
-                    if (card[i].Type != ConstParam.UNIT_NO && cur_uunq != 4 && card[i].UnitLevel_CardList == 0 && card[i].Gijyutu <= GAMEDATA.S_Data[seiryoku].Gijyutu)
+                    if (card[i].Type != ConstParam.UNIT_NO && cur_uunq != (int)EUniqueUnitType.MAP && card[i].UnitLevel_CardList == 0 && card[i].Gijyutu <= GAMEDATA.S_Data[seiryoku].Gijyutu)
                     {
                         cardnum_list.Add(i);
                         if (cur_uunq != (int)EUniqueUnitType.SPY)
@@ -2213,9 +2213,9 @@ namespace Codex_Priledex
                 {
                     for (int i = 0; i < card.Length; i++)
                     {
-                        if (card[i].Type != ConstParam.UNIT_NO && MD.GetInt(DDT.UNIT, card[i].Type, 15) != 4 && MD.GetInt(DDT.UNIT, card[i].Type, 15) != 3 && card[i].UnitLevel_CardList != 50 && card[i].Gijyutu <= GAMEDATA.S_Data[seiryoku].Gijyutu && card[i].CurNumUnitSetted == 0)
+                        if (card[i].Type != ConstParam.UNIT_NO && MD.GetInt(DDT.UNIT, card[i].Type, 15) != (int)EUniqueUnitType.MAP && MD.GetInt(DDT.UNIT, card[i].Type, 15) != (int)EUniqueUnitType.SPY && card[i].UnitLevel_CardList != 50 && card[i].Gijyutu <= GAMEDATA.S_Data[seiryoku].Gijyutu && card[i].CurNumUnitSetted == 0)
                         {
-                            if (card[i].UnitLevel_CardList <= 0 || MD.GetInt(DDT.UNIT, card[i].Type, 15) != 3)
+                            if (card[i].UnitLevel_CardList <= 0 || MD.GetInt(DDT.UNIT, card[i].Type, 15) != (int)EUniqueUnitType.SPY)
                             {
                                 cardnum_list.Add(i);
                             }

@@ -691,7 +691,7 @@ namespace Codex_Priledex
                         for (int l = 0; l < ConstParam.POINT_PONUM; l++)
                         {
                             int u = GAMEDATA.S_Data[s_num].PointNum[k];
-                            if (GAMEDATA.P_Data[u].Card[l].Type == 15)
+                            if (GAMEDATA.P_Data[u].Card[l].Type == (int)EUnit.フェルナンド)
                             {
                                 card_info++;
                             }

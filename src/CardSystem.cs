@@ -375,12 +375,12 @@ namespace Codex_Priledex
 				}
 				if (OptionButton.GetButtonStatusAndDraw () == Cobj.CobjButton.ButtonStatus.CLICK && scoped1 == DMAIN_MY.SELECT && m_mode == MAINMODE.MAIN_MY) {
 					//次の状態
-					CL8MC.SetNextMode (MAINMODE.SELECT, 2);
+					CL8MC.SetNextMode (MAINMODE.SELECT, (int)DSELECT.WIN_TOMELL);
 				}
 				if (CustomButton.GetButtonStatusAndDraw () == Cobj.CobjButton.ButtonStatus.CLICK && scoped1 == DMAIN_MY.SELECT && m_mode == MAINMODE.MAIN_MY) {
 					//ユニット作成を押したとき
 					if ((m_mode == MAINMODE.MAIN_MY) || (scoped1 == DMAIN_MY.SELECT)) {
-						CL8MC.SetNextMode (MAINMODE.MAIN_MY, 3);
+						CL8MC.SetNextMode (MAINMODE.MAIN_MY, (int)DMAIN_MY.UNIT_CUSTOM);
 					}
 					//選択肢
 					else if ((m_mode == MAINMODE.MAIN_MY) || (scoped1 == DMAIN_MY.UNIT_CUSTOM)) {
@@ -413,7 +413,7 @@ namespace Codex_Priledex
 				}
 			}
 
-			for (int i = 0; i < 24; i++) {
+			for (int i = 0; i < ConstParam.CARD_MAX; i++) {
 				if (drawcard_info [i].Type != ConstParam.UNIT_NO) {
 					//ここからカード情報を描画していく
 					int addiX = 0;

@@ -85,7 +85,7 @@ namespace Codex_Priledex
         public void Draw(MAINMODE m_mode)
         {
             int num_draw_posi_X = -90;
-            if (CL8MC.GetCurSMode() != 3 || m_mode != MAINMODE.MAIN_MY)
+            if (CL8MC.GetCurSMode() != (int)DMAIN_MY.UNIT_CUSTOM || m_mode != MAINMODE.MAIN_MY)
             {
                 return;
             }
@@ -231,19 +231,19 @@ namespace Codex_Priledex
             {
                 this.ItemButton[contents_num].SetButtonStatus(CobjButton.ButtonStatus.NOUSE_0);
                 tmp_flag = 1;
-                if (MD.GetInt(DDT.UNIT, GAMEDATA.S_Data[CL8G.PlayerSyozoku].C_Data[contents_num].Type, 15) == 3 &&
+                if (MD.GetInt(DDT.UNIT, GAMEDATA.S_Data[CL8G.PlayerSyozoku].C_Data[contents_num].Type, 15) == (int)EUniqueUnitType.SPY &&
                     GAMEDATA.S_Data[CL8G.PlayerSyozoku].C_Data[contents_num].UnitLevel_CardList == 1)
                 {
                     tmp_flag2 = 1;
                 }
             }
-            else if (MD.GetInt(DDT.UNIT, GAMEDATA.S_Data[CL8G.PlayerSyozoku].C_Data[contents_num].Type, 15) == 4)
+            else if (MD.GetInt(DDT.UNIT, GAMEDATA.S_Data[CL8G.PlayerSyozoku].C_Data[contents_num].Type, 15) == (int)EUniqueUnitType.MAP)
             {
                 this.ItemButton[contents_num].SetButtonStatus(CobjButton.ButtonStatus.NOUSE_0);
                 tmp_flag2 = 1;
                 tmp_flag = 1;
             }
-            else if (MD.GetInt(DDT.UNIT, GAMEDATA.S_Data[CL8G.PlayerSyozoku].C_Data[contents_num].Type, 15) == 3 &&
+            else if (MD.GetInt(DDT.UNIT, GAMEDATA.S_Data[CL8G.PlayerSyozoku].C_Data[contents_num].Type, 15) == (int)EUniqueUnitType.SPY &&
                 GAMEDATA.S_Data[CL8G.PlayerSyozoku].C_Data[contents_num].UnitLevel_CardList == 1)
             {
                 this.ItemButton[contents_num].SetButtonStatus(CobjButton.ButtonStatus.NOUSE_0);
