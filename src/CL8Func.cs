@@ -42,8 +42,7 @@ namespace Codex_Priledex
             {
                 for (int i = 0; i < 16; i++)
                 {
-                    int p_num = -1;
-                    p_num = int.Parse((string)GAMEDATA.DATA[scenario][s, i]);
+                    int p_num = int.Parse((string)GAMEDATA.DATA[scenario][s, i]);
 
                     if (p_num != -1)
                     {

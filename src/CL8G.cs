@@ -172,7 +172,6 @@ namespace Codex_Priledex
 
                             case 0://UNIT
                                 int tmp_unitnum = int.Parse((string)GAMEDATA.DATA[6][gekiha_seiryoku[j], 1]);
-                                string tmp_name = MD.GetName(DDT.UNIT, tmp_unitnum);
                                 int tmp_lv = nanido[gekiha_playnum[j]];
                                 if (GAMEDATA.Skill_UnitLvUp[tmp_unitnum] < tmp_lv)
                                     GAMEDATA.Skill_UnitLvUp[tmp_unitnum] = tmp_lv;
@@ -187,7 +186,6 @@ namespace Codex_Priledex
                                 break;
 
                             case 2:
-                                int tmp_rvnum = int.Parse((string)GAMEDATA.DATA[6][gekiha_seiryoku[j], 1]);
                                 int tmp_rvlv = nanido[gekiha_playnum[j]] + 1;
                                 GAMEDATA.Skill_Syoki_Gijyutu_Up = tmp_rvlv * 40;
                                 if (tmp_rvlv > 3)

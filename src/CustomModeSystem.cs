@@ -165,8 +165,7 @@ namespace Codex_Priledex
             {
                 this.LvItemButton[unit_type].SetButtonStatus(CobjButton.ButtonStatus.NORMAL);
             }
-            CobjButton.ButtonStatus cur_status = CobjButton.ButtonStatus.NORMAL;
-            cur_status = this.LvItemButton[unit_type].GetButtonStatusAndDraw();
+            CobjButton.ButtonStatus cur_status = this.LvItemButton[unit_type].GetButtonStatusAndDraw();
             if (cur_status == CobjButton.ButtonStatus.CLICK && tmp_flag != 1)
             {
                 result = unit_type;
@@ -223,7 +222,6 @@ namespace Codex_Priledex
             CobjButton.ButtonStatus cur_status = CobjButton.ButtonStatus.NORMAL;
             int tmp_flag = 0;
             int tmp_flag2 = 0;
-            int t = GAMEDATA.S_Data[CL8G.PlayerSyozoku].C_Data[contents_num].UnitLevel_CardList;
             if (GAMEDATA.S_Data[CL8G.PlayerSyozoku].C_Data[contents_num].Gijyutu > GAMEDATA.S_Data[CL8G.PlayerSyozoku].Gijyutu ||
                 GAMEDATA.S_Data[CL8G.PlayerSyozoku].C_Data[contents_num].Type == ConstParam.UNIT_NO ||
                 GAMEDATA.S_Data[CL8G.PlayerSyozoku].C_Data[contents_num].UnitLevel_tempKyouka > 4 ||

@@ -72,12 +72,10 @@ namespace Codex_Priledex
 		}
 		public void DeleteMoji(int po_num, int sub_po)
 		{
-			int status = (int)GAMEDATA.P_Data[po_num].Card[sub_po].Status;
 			for (int i = 0; i < this.MojiList.Count; i++)
 			{
 				if (this.MojiList[i].PointNum == po_num && this.MojiList[i].PointSubNum == sub_po)
 				{
-					int type = this.MojiList[i].Type;
 					this.MojiList[i].End();
 					this.MojiList.RemoveAt(i);
 					i--;
