@@ -293,10 +293,6 @@ namespace Codex_Priledex
 			if (CL8MC.GetBeforeMMode () != MAINMODE.MAIN_MY) {
 				return 0;
 			}
-			Cobj.GV.P_Input.GetCurPoint ();
-
-			CL8MC.GetCurSMode ();
-
 			if (Cobj.GV.P_Input.GetButtonData (Cobj.BUTTONDATA.MOUSERIGHT) != Cobj.BUTTONSTATUS.ON) {
 				CL8G.EnemyCardDraw = -1;
 			}
@@ -343,18 +339,15 @@ namespace Codex_Priledex
 			CardBackTex_Base.ChangePosition (882, 563);
 			CardBackTex_Base.Draw ();
 
-			DMAIN_MY scoped1;
-			int charaSelScoped1;
-			scoped1 = ((DMAIN_MY)CL8MC.GetCurSMode ());
-			charaSelScoped1 = CL8MC.GetCurSMode ();
+			DMAIN_MY cur_smode = (DMAIN_MY)CL8MC.GetCurSMode ();
+			int cur_smode_num = CL8MC.GetCurSMode ();
 
 
 
 			//ターンエンドボタン
-			if (CL8G.EnemyCardDraw == -1 && charaSelScoped1 == (int)DSELECT.WIN_LOG && m_mode == MAINMODE.MAIN_MY && CL8G.CurStatus_UnitSet != 1) {
-				if (TurnEndButton.GetButtonStatusAndDraw () == Cobj.CobjButton.ButtonStatus.CLICK && scoped1 == DMAIN_MY.SELECT) {
-					MAINMODE m = MAINMODE.MAIN_MY;
-					m = CL8MC.GetBeforeMMode ();
+			if (CL8G.EnemyCardDraw == -1 && cur_smode_num == (int)DSELECT.WIN_LOG && m_mode == MAINMODE.MAIN_MY && CL8G.CurStatus_UnitSet != 1) {
+				if (TurnEndButton.GetButtonStatusAndDraw () == Cobj.CobjButton.ButtonStatus.CLICK && cur_smode == DMAIN_MY.SELECT) {
+					MAINMODE m = CL8MC.GetBeforeMMode ();
 					if (m != MAINMODE.MAIN_ENEMY) {
 						//デッキ枚数、ストック枚数、山札を上から３枚表示し、それぞれ-1する
 						GAMEDATA.CalcBeforeFrameData ();
@@ -373,17 +366,17 @@ namespace Codex_Priledex
 						CL8MC.SetNextMode (MAINMODE.MAIN_ENEMY);
 					}
 				}
-				if (OptionButton.GetButtonStatusAndDraw () == Cobj.CobjButton.ButtonStatus.CLICK && scoped1 == DMAIN_MY.SELECT && m_mode == MAINMODE.MAIN_MY) {
+				if (OptionButton.GetButtonStatusAndDraw () == Cobj.CobjButton.ButtonStatus.CLICK && cur_smode == DMAIN_MY.SELECT && m_mode == MAINMODE.MAIN_MY) {
 					//次の状態
 					CL8MC.SetNextMode (MAINMODE.SELECT, (int)DSELECT.WIN_TOMELL);
 				}
-				if (CustomButton.GetButtonStatusAndDraw () == Cobj.CobjButton.ButtonStatus.CLICK && scoped1 == DMAIN_MY.SELECT && m_mode == MAINMODE.MAIN_MY) {
+				if (CustomButton.GetButtonStatusAndDraw () == Cobj.CobjButton.ButtonStatus.CLICK && cur_smode == DMAIN_MY.SELECT && m_mode == MAINMODE.MAIN_MY) {
 					//ユニット作成を押したとき
-					if ((m_mode == MAINMODE.MAIN_MY) || (scoped1 == DMAIN_MY.SELECT)) {
+					if ((m_mode == MAINMODE.MAIN_MY) || (cur_smode == DMAIN_MY.SELECT)) {
 						CL8MC.SetNextMode (MAINMODE.MAIN_MY, (int)DMAIN_MY.UNIT_CUSTOM);
 					}
 					//選択肢
-					else if ((m_mode == MAINMODE.MAIN_MY) || (scoped1 == DMAIN_MY.UNIT_CUSTOM)) {
+					else if ((m_mode == MAINMODE.MAIN_MY) || (cur_smode == DMAIN_MY.UNIT_CUSTOM)) {
 						//前の状態に戻る
 						CL8MC.SetNextMode (MAINMODE.MAIN_MY);
 					}
@@ -495,7 +488,7 @@ namespace Codex_Priledex
 
 
 					//カード塗りつぶし if(モードselect) マーク通常表示
-					if ((GAMEDATA.S_Data [draw_num].C_Data [i].UnitLevel_CardList == 0) && (scoped1 != DMAIN_MY.UNIT_CUSTOM)) {
+					if ((GAMEDATA.S_Data [draw_num].C_Data [i].UnitLevel_CardList == 0) && (cur_smode != DMAIN_MY.UNIT_CUSTOM)) {
 						TexForNuritubusi.ChangePosition (2 + (addiX) + (890), i * 47 + (addiY) + 5);
 						TexForNuritubusi.Draw ();
 					} else if (GAMEDATA.S_Data [draw_num].C_Data [i].Time != 100) {
