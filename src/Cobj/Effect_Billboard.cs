@@ -97,7 +97,6 @@ namespace Cobj
         /// </summary>
         protected int EffectState = 1;
         /// <summary>
-        /// OKEOK!!
         /// 指定したデイレクトリがなかったら作成、あるなら読み込む
         /// </summary>
         public EffectBillboard(string path,bool isempty)
@@ -120,7 +119,6 @@ namespace Cobj
             EffectData = new List<EffectFrame>();
         }
         /// <summary>
-        /// OKEOK!!
         /// 指定したディレクトリの中身を読み込む
         /// エフェクトデータを読み込む
         /// </summary>
@@ -182,7 +180,6 @@ namespace Cobj
             EffectState = state;
         }
         /// <summary>
-        /// OKEOK!!
         /// テクスチャ追加 大きさは－＞Ｘ：０．５～２
         /// Ｘ：－１～１　Ｙ：０～２　Ｚ：０
         /// </summary>
@@ -210,7 +207,6 @@ namespace Cobj
         #region GET現在の情報
 
         /// <summary>
-        /// OKEOK!!
         /// 指定番号のエフェクトアニメーションのアルファ値を返すよ
         /// </summary>
         public int GetCurrentAlpha(int effectnum, int framenum, float time, bool isroop)
@@ -247,7 +243,6 @@ namespace Cobj
             return alpha;
         }
         /// <summary>
-        /// OKEOK!!
         /// 指定したエフェクト番号＋その中のフレーム番号＋経過時間
         /// なんのこったよ？
         /// フレーム値にしたがって現在の拡大値を返す
@@ -343,7 +338,6 @@ namespace Cobj
         }
         #region アニメーション情報変更
         /// <summary>
-        /// OKEOK!！
         /// 新たにフレームを作成する
         /// フレーム作成後にエフェクトを使用しないと何かが崩れる気がする
         /// ※スクリプトレベルのエラーが続出しそう
@@ -365,7 +359,6 @@ namespace Cobj
             CurrentEffectTime = 0;
         }
         /// <summary>
-        /// OKEOK!!
         /// 指定したエフェクトのデータを入力値から割り当てやがれファック
         /// 値同士は配列数ごとに指定する
         /// 配列数がぶり（違う）とエラーが発生したんだよん
@@ -501,7 +494,6 @@ namespace Cobj
             return CurrentEffectFrameNum;
         }
         /// <summary>
-        /// OKEOK?!!
         /// 位置はよみなんだよね
         /// </summary>
         /// <param name="x">xなんだよね</param>
@@ -514,7 +506,6 @@ namespace Cobj
             BasePosition.Z = z;
         }
         /// <summary>
-        /// OKEOK！！
         /// 移動
         /// </summary>
         /// <param name="dx">x</param>
@@ -570,7 +561,6 @@ namespace Cobj
         #region エフェクトのデフォルト情報取得
 
         /// <summary>
-        ///　OKEOK!!
         ///　使用テクスチャ　の　数　を帰しやがれファック
         /// </summary>
         public int GetNumTex()
@@ -595,7 +585,6 @@ namespace Cobj
             return EffectData[num].EffectType;
         }
         /// <summary>
-        /// OKEOK!!
         /// 指定したエフェクトで必要としているフレームを帰しやがれ
         /// 指定したエフェクトが０胎児の場合は０になりやがれ
         /// 31になることはまずありません
@@ -621,7 +610,6 @@ namespace Cobj
             return EffectData[num].EffectName;
         }
         /// <summary>
-        /// OKEOK!!
         /// 指定したエフェクト＋経過フレームの時点で使用中のテクスチャ番号を返す
         /// テクスチャ台数を越えないため考慮する必要はないのよん
         /// </summary>
@@ -630,7 +618,6 @@ namespace Cobj
             return EffectData[effectnum].UseTexNum[framenum];
         }
         /// <summary>
-        /// OKEOK!!
         /// 指定したエフェクト＋経過フレームの時点で使用しているテクスチャ位置番号
         /// を帰しやがれ
         /// </summary>
@@ -639,7 +626,6 @@ namespace Cobj
             return EffectData[effectnum].UseVertNum[framenum];
         }
         /// <summary>
-        /// OKEOK!!!!!
         /// 指定したエフェクト＋経過フレームの時点でテクスチャ継続時間を返す
         /// UseTimeは３.２０などと浮動小数点型でフレーム時間を返すぜ
         /// うっしっし
@@ -649,7 +635,7 @@ namespace Cobj
             return EffectData[effectnum].UseFrameTime[framenum];
         }
         /// <summary>
-        /// OKEOK!! 指定したエフェクト＋経過フレームの時点で使用しているα値
+        /// 指定したエフェクト＋経過フレームの時点で使用しているα値
         /// 理解だろ？
         /// </summary>
         public int GetUseAlpha(int effectnum, int framenum)
@@ -657,7 +643,6 @@ namespace Cobj
             return EffectData[effectnum].UseAlpha[framenum];
         }
         /// <summary>
-        /// OKEOK??
         /// これも今までのと同じよん♪（えー
         /// </summary>
         public float GetUseScale(int effectnum, int framenum)
@@ -665,7 +650,6 @@ namespace Cobj
             return EffectData[effectnum].UseScale[framenum];
         }
         /// <summary>
-        /// OKEOK!!
         /// これも⇒に同じだぜ
         /// </summary>
         public int GetUseNextEffectNum(int effectnum, int framenum)
@@ -713,7 +697,6 @@ namespace Cobj
             }
         }
         /// <summary>
-        /// OKEOK!!
         ///指定したエフェクトアニメーション（インデックス番号指定）のファイルを
         ///削除するよん
         ///配列番号がない場合はエラーになりやがるぜ
