@@ -1442,12 +1442,12 @@ namespace Codex_Priledex
                         if ((syuruikate2 == (int)EUniqueUnitType.SOLDIER || syuruikate2 == (int)EUniqueUnitType.MIXGENE || syuruikate2 == (int)EUniqueUnitType.DANMUKI)
                             && GAMEDATA.P_Data[po_num].Card[anotherWakusoubi].BaseCardListNum >= 0)
                         {
-                            CardInfo arrthrough = GAMEDATA.S_Data[s_num].C_Data[GAMEDATA.P_Data[po_num].Card[anotherWakusoubi].BaseCardListNum];
-                            arrthrough.Time += 16;
+                            CardInfo another_card = GAMEDATA.S_Data[s_num].C_Data[GAMEDATA.P_Data[po_num].Card[anotherWakusoubi].BaseCardListNum];
+                            another_card.Time += 16;
 
-                            if (arrthrough.Time > 100)
+                            if (another_card.Time > 100)
                             {
-                                arrthrough.Time = 100;
+                                another_card.Time = 100;
                             }
 
                             if (s_num == CL8G.PlayerSyozoku)
@@ -1464,12 +1464,12 @@ namespace Codex_Priledex
                         if ((syuruikate3 == (int)EUniqueUnitType.SOLDIER || syuruikate3 == (int)EUniqueUnitType.MIXGENE || syuruikate3 == (int)EUniqueUnitType.DANMUKI)
                             && GAMEDATA.P_Data[po_num].Card[anotherWakusoubi].BaseCardListNum >= 0)
                         {
-                            CardInfo arrthrough = GAMEDATA.S_Data[s_num].C_Data[GAMEDATA.P_Data[po_num].Card[anotherWakusoubi].BaseCardListNum];
-                            arrthrough.Time += 6;
+                            CardInfo another_card = GAMEDATA.S_Data[s_num].C_Data[GAMEDATA.P_Data[po_num].Card[anotherWakusoubi].BaseCardListNum];
+                            another_card.Time += 6;
 
-                            if (arrthrough.Time > 100)
+                            if (another_card.Time > 100)
                             {
-                                arrthrough.Time = 100;
+                                another_card.Time = 100;
                             }
 
                             if (s_num == CL8G.PlayerSyozoku)

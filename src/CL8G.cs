@@ -1154,8 +1154,8 @@ namespace Codex_Priledex
 
                 if (seiryoku == ConstParam.DOKURITU_SEIRYOKU - 1)
                 {
-                    int umnum = 0;
-                    int ump = 22;
+                    int kage_unitnum = 0;
+                    int kage_unitmax = 22;
                     for (int k = 0; k < ConstParam.POINTNUM; k++)
                     {
                         if (GAMEDATA.P_Data[k].Syozoku == ConstParam.DOKURITU_SEIRYOKU - 1)
@@ -1163,11 +1163,11 @@ namespace Codex_Priledex
                             for (int l = 0; l < ConstParam.POINT_PONUM; l++)
                             {
                                 if (GAMEDATA.P_Data[k].Card[l].Type != ConstParam.UNIT_NO)
-                                    umnum++;
+                                    kage_unitnum++;
                             }
                         }
                     }
-                    if (umnum > ump)
+                    if (kage_unitnum > kage_unitmax)
                         return;
 
                     int cur_poponum = GAMEDATA.S_Data[CL8G.PlayerSyozoku].PointNum.Count;
@@ -1239,7 +1239,7 @@ namespace Codex_Priledex
                                     }
                                     else
                                     {
-                                        if (umnum > 10)
+                                        if (kage_unitnum > 10)
                                         {
                                             if (num > 7)
                                                 cur_judge = true;
@@ -1734,12 +1734,12 @@ namespace Codex_Priledex
             {
                 for (int i = 0; i < this.PoList.Count; i++)
                 {
-                    bool tsntsn = true;
+                    bool isnounit = true;
                     for (int k = 0; k < ConstParam.POINT_PONUM; k++)
                     {
                         if (GAMEDATA.P_Data[this.PoList[i].PointNum].Card[k].Type != ConstParam.UNIT_NO)
                         {
-                            tsntsn = false;
+                            isnounit = false;
                         }
                     }
 
@@ -1829,7 +1829,7 @@ namespace Codex_Priledex
                     bool IsOrderAtack = false;
                     bool IsOrderDiffence = false;
 
-                    if (tsntsn == false && taikikensaku != false && this.PoList[i].AttackTarget != -1)
+                    if (isnounit == false && taikikensaku != false && this.PoList[i].AttackTarget != -1)
                     {
                         if (this.PoList[i].DiffenceTarget == -1)//安心
                             IsOrderAtack = true;
@@ -1843,7 +1843,7 @@ namespace Codex_Priledex
                         if (IsSkillTime || IsSkillAtaHea || time >= 75 || woundsrate >= 55.0f || time > 80)
                             IsOrderAtack = true;
                     }
-                    else if (tsntsn == false)
+                    else if (isnounit == false)
                     {
                         if (taikikensaku == false)
                             continue;
@@ -2246,8 +2246,8 @@ namespace Codex_Priledex
 
                 GAMEDATA.S_Data[seiryoku].Gijyutu = GAMEDATA.S_Data[seiryoku].Gijyutu - GAMEDATA.S_Data[seiryoku].C_Data[num3].Gijyutu;
 
-                float aarete = 1.0f + (GAMEDATA.S_Data[seiryoku].C_Data[num3].UnitLevel_CardList * 0.5f);
-                GAMEDATA.S_Data[seiryoku].C_Data[num3].Gijyutu = (int)(MD.GetInt(DDT.UNIT, GAMEDATA.S_Data[seiryoku].C_Data[num3].Type, 2) * aarete);
+                float kyouka_mag = 1.0f + (GAMEDATA.S_Data[seiryoku].C_Data[num3].UnitLevel_CardList * 0.5f);
+                GAMEDATA.S_Data[seiryoku].C_Data[num3].Gijyutu = (int)(MD.GetInt(DDT.UNIT, GAMEDATA.S_Data[seiryoku].C_Data[num3].Type, 2) * kyouka_mag);
 
                 return false;
 
