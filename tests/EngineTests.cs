@@ -49,6 +49,14 @@ namespace CodexPriledex.Tests
             load.Draw();
             Assert.Equal(0, load.Draw());
             Assert.Equal(-1, load.Draw());
+
+            //フレームの無いエフェクトへ切り替えても描画しない
+            effect.AddNewEffectData();
+            effect.SetEffectData(1, 0, new[] { 0 }, new[] { 2 }, new[] { 0.125f }, new[] { 100 }, new[] { 2f },
+                                 new[] { 2 }, new[] { new Vector3(1, 1, 0) });
+            effect.ChangeAnimNum(1);
+            effect.Draw();
+            Assert.Equal(-1, effect.Draw());
         }
 
         [Fact]

@@ -471,6 +471,8 @@ namespace Cobj
                 if (EffectData[CurrentEffectNum].UseNextEffectNum[CurrentEffectFrameNum] == -2) { SetEffectState(0); }
                 else if (EffectData[CurrentEffectNum].UseNextEffectNum[CurrentEffectFrameNum] != -1) { ChangeAnimNum(EffectData[CurrentEffectNum].UseNextEffectNum[CurrentEffectFrameNum]); }
             }
+            if (EffectData[CurrentEffectNum].NumFrame == 0)
+            { return -1; }
             int tx = EffectData[CurrentEffectNum].UseTexNum[CurrentEffectFrameNum];
             int ve = EffectData[CurrentEffectNum].UseVertNum[CurrentEffectFrameNum];
 
