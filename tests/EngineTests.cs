@@ -57,6 +57,17 @@ namespace CodexPriledex.Tests
             effect.ChangeAnimNum(1);
             effect.Draw();
             Assert.Equal(-1, effect.Draw());
+
+            //保存や読み込みに失敗してもファイルは閉じて、次の保存ができる
+            effect.SetEffectData(2, 0, new[] { 0, 0 }, new[] { 0 }, new[] { 0.125f }, new[] { 100 }, new[] { 2f },
+                                 new[] { -1 }, new[] { new Vector3(1, 1, 0) });
+            Assert.Throws<IndexOutOfRangeException>(() => effect.SaveData());
+            File.WriteAllText(path + "/main.dat", "1\nx\n");
+            Assert.Throws<FormatException>(() => new EffectBillboard(path));
+            effect.SetEffectData(2, 0, new[] { 0 }, new[] { 0 }, new[] { 0.125f }, new[] { 100 }, new[] { 2f },
+                                 new[] { -1 }, new[] { new Vector3(1, 1, 0) });
+            effect.SaveData();
+            Assert.Equal(3, new EffectBillboard(path).GetNumEffect());
         }
 
         [Fact]

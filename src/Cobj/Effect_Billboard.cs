@@ -136,37 +136,42 @@ namespace Cobj
 
             Path = path;
             SR = new StreamReader(Path + @"/main.dat", Encoding.GetEncoding("shift_jis"));
-            //先ずはビルボードテクスチャの数を読み込む
-	        int TexSuu = int.Parse(SR.ReadLine());
-            EffectTex = new BillBoard[TexSuu];
-            for (int i = 0; i < TexSuu; i++)
+            try
             {
-                EffectTex[i] = new BillBoard(Path + "/" + i.ToString() + ".png", 256, 16, 0, 2, 0, 2, 2, false, true);
-                for (int j = 0; j < 4; j++)
+                //先ずはビルボードテクスチャの数を読み込む
+                int TexSuu = int.Parse(SR.ReadLine());
+                EffectTex = new BillBoard[TexSuu];
+                for (int i = 0; i < TexSuu; i++)
                 {
-                    for (int k = 0; k < 4; k++)
+                    EffectTex[i] = new BillBoard(Path + "/" + i.ToString() + ".png", 256, 16, 0, 2, 0, 2, 2, false, true);
+                    for (int j = 0; j < 4; j++)
                     {
-                        EffectTex[i].SetTexUV(k + (j * 4), 64 * k, 64 * j, 64, 64);
+                        for (int k = 0; k < 4; k++)
+                        {
+                            EffectTex[i].SetTexUV(k + (j * 4), 64 * k, 64 * j, 64, 64);
+                        }
                     }
                 }
-            }
-	        //エフェクトアニメーションの数を読み込む
-	        int EffectSuu = int.Parse(SR.ReadLine());
-            //ビルボードテクスチャは自身にBIILBOARDシステムを実装しているのだ
-            //嬉しいだろ！
-            if (SR.ReadLine() == "dest") { SetIsDest(true); }
+                //エフェクトアニメーションの数を読み込む
+                int EffectSuu = int.Parse(SR.ReadLine());
+                //ビルボードテクスチャは自身にBIILBOARDシステムを実装しているのだ
+                //嬉しいだろ！
+                if (SR.ReadLine() == "dest") { SetIsDest(true); }
 
-            EffectData = new List<EffectFrame>();
-            for (int i = 0; i < EffectSuu; i++)
+                EffectData = new List<EffectFrame>();
+                for (int i = 0; i < EffectSuu; i++)
+                {
+                    EffectFrame NewEffectFrame = new EffectFrame();
+                    EffectData.Add(NewEffectFrame);
+                    //データ記述例 #14-0.dat、#14-1.dat
+                    SetEffectData(i);
+                }
+            }
+            finally
             {
-                EffectFrame NewEffectFrame = new EffectFrame();
-                EffectData.Add(NewEffectFrame);
-                //データ記述例 #14-0.dat、#14-1.dat
-                SetEffectData(i);
+                SR.Close();
+                SR.Dispose();
             }
-
-            SR.Close();
-            SR.Dispose();
 
         }
         /// <summary>
@@ -413,33 +418,37 @@ namespace Cobj
         public void SaveData()
         {
             StreamWriter sw = new StreamWriter(Path + "/main.dat", false, Encoding.GetEncoding("shift_jis"));
-
-            sw.WriteLine(EffectTex.Length);//どっちもまとめて記述します！
-            sw.WriteLine(EffectData.Count);//テクスチャ　の数　ひっつ　エフェクトアニメーション　の数　へー
-
-            if (IsDest) { sw.WriteLine("dest"); }
-            else { sw.WriteLine("not dest"); }
-
-            for (int i = 0; i < EffectData.Count; i++)
+            try
             {
-                sw.WriteLine(EffectData[i].EffectName);
-                sw.WriteLine((int)EffectData[i].EffectType);
+                sw.WriteLine(EffectTex.Length);//どっちもまとめて記述します！
+                sw.WriteLine(EffectData.Count);//テクスチャ　の数　ひっつ　エフェクトアニメーション　の数　へー
 
-		        sw.WriteLine(EffectData[i].NumFrame);
-                for (int j = 0; j < EffectData[i].NumFrame; j++)
+                if (IsDest) { sw.WriteLine("dest"); }
+                else { sw.WriteLine("not dest"); }
+
+                for (int i = 0; i < EffectData.Count; i++)
                 {
-                    sw.WriteLine(EffectData[i].UseTexNum[j].ToString());
-                    sw.WriteLine(EffectData[i].UseVertNum[j].ToString());
-                    sw.WriteLine(EffectData[i].UseFrameTime[j].ToString());
-                    sw.WriteLine(EffectData[i].UseAlpha[j].ToString());
-                    sw.WriteLine(EffectData[i].UseScale[j].ToString());
-                    sw.WriteLine(EffectData[i].UseNextEffectNum[j].ToString());
-                    sw.WriteLine(EffectData[i].UsePosition[j].X.ToString() + " " + EffectData[i].UsePosition[j].Y.ToString() + " " + EffectData[i].UsePosition[j].Z.ToString());
+                    sw.WriteLine(EffectData[i].EffectName);
+                    sw.WriteLine((int)EffectData[i].EffectType);
+
+                    sw.WriteLine(EffectData[i].NumFrame);
+                    for (int j = 0; j < EffectData[i].NumFrame; j++)
+                    {
+                        sw.WriteLine(EffectData[i].UseTexNum[j].ToString());
+                        sw.WriteLine(EffectData[i].UseVertNum[j].ToString());
+                        sw.WriteLine(EffectData[i].UseFrameTime[j].ToString());
+                        sw.WriteLine(EffectData[i].UseAlpha[j].ToString());
+                        sw.WriteLine(EffectData[i].UseScale[j].ToString());
+                        sw.WriteLine(EffectData[i].UseNextEffectNum[j].ToString());
+                        sw.WriteLine(EffectData[i].UsePosition[j].X.ToString() + " " + EffectData[i].UsePosition[j].Y.ToString() + " " + EffectData[i].UsePosition[j].Z.ToString());
+                    }
                 }
             }
-
-            sw.Close();
-            sw.Dispose();
+            finally
+            {
+                sw.Close();
+                sw.Dispose();
+            }
         }
 
         //次のエフェクトが画面外かどうかを調べる
