@@ -141,6 +141,7 @@ namespace Codex_Priledex
         {
             if (AttackTimer != -1) { return false; }
             if (Timer != -1) { return false; }
+            if (Timer2 != -1) { return false; }
 
             return true;
         }

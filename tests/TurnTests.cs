@@ -54,6 +54,13 @@ namespace CodexPriledex.Tests
             Game.Frame(0, 0);
             Assert.Equal(10, CL8MC.GetCurSMode());
             Game.RunUntil(() => CL8MC.GetCurSMode() == 0);
+
+            //二つ目のダメージ数字が消えるまで終わらない
+            GraphEffectData effect = GAMEDATA.P_Data[3].Effect[0];
+            effect.SetData(-1, 5, false, false);
+            effect.SetData(-1, 3, true, false);
+            Game.RunUntil(() => effect.IsOkNextEffect());
+            Assert.Equal(-1, effect.Damage_Suuji2);
         }
 
         [Fact]
