@@ -595,7 +595,7 @@ namespace Codex_Priledex
                 }
                 else if (Base_Card.Status == CardInfo.UnitStatus.KISSYUU)
                 {
-                    Base_Damage = (int)((((Tar_Card[tar_sub_po].Deffence + Tar_Card[tar_sub_po].AddAttack(false)) + 1.25f) * kuroikisi_diffence_plus));
+                    Base_Damage = (int)((((Tar_Card[tar_sub_po].Deffence + Tar_Card[tar_sub_po].AddAttack(false)) * 1.25f) * kuroikisi_diffence_plus));
                 }
                 else
                 {

@@ -92,6 +92,12 @@ namespace CodexPriledex.Tests
             Assert.Equal(30 - 10, GAMEDATA.P_Data[3].Card[0].HP);
             Assert.Equal(11, GAMEDATA.P_Data[3].Syozoku);
 
+            //奇襲では反撃が1.25倍
+            GAMEDATA.Skill_UnitType_SkillGet[0] = 3;
+            GAMEDATA.P_Data[2].Card[0].Status = CardInfo.UnitStatus.KISSYUU;
+            Attack(0, 2, 0, 3, 0);
+            Assert.Equal(22 - 10, GAMEDATA.P_Data[2].Card[0].HP);
+
             GAMEDATA.P_Data[3].Card[0].HP = 5;
             Attack(0, 2, 0, 3, 0);
             Assert.Equal(0, GAMEDATA.S_Data[11].C_Data[1].CurNumUnitSetted);
