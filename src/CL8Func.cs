@@ -563,6 +563,10 @@ namespace Codex_Priledex
                 {
                     Tar_Seni[tar_sub_po] = Tar_Card[tar_sub_po].Seni - Tar_Seni_Damage[tar_sub_po];
                 }
+                else
+                {
+                    Tar_Seni[tar_sub_po] = 0;
+                }
 
 
                 if (Tar_Damage[tar_sub_po] > Tar_Card[tar_sub_po].HP)

@@ -87,9 +87,13 @@ namespace CodexPriledex.Tests
             CL8G.PlayerSyozoku = 0;
             MainGameTask.UnitSetFromCard(0, 2, 0, 0);
             MainGameTask.UnitSetFromCard(11, 3, 0, 1);
+            //狙撃の迎撃ダメージ3が残り迎撃2を超えると0
+            GAMEDATA.P_Data[2].Card[0].Status = CardInfo.UnitStatus.SOGEKI;
+            GAMEDATA.P_Data[3].Card[0].Seni = 2;
             Attack(0, 2, 0, 3, 0);
             Assert.Equal(30 - 8, GAMEDATA.P_Data[2].Card[0].HP);
             Assert.Equal(30 - 10, GAMEDATA.P_Data[3].Card[0].HP);
+            Assert.Equal(0, GAMEDATA.P_Data[3].Card[0].Seni);
             Assert.Equal(11, GAMEDATA.P_Data[3].Syozoku);
 
             //奇襲では反撃が1.25倍
