@@ -850,7 +850,7 @@ namespace Codex_Priledex
                     if (i == order.ToPoint2 || isHP0)
                     {
                         battle_calc.Tar_Card[i].Status = CardInfo.UnitStatus.NORMAL;
-                        CL7G.MojiController.DeleteMoji(order.ToPoint1, order.ToPoint2);
+                        CL7G.MojiController.DeleteMoji(order.ToPoint1, i);
                     }
                 }
             }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using Codex_Priledex;
 using Xunit;
 
@@ -131,6 +132,17 @@ namespace CodexPriledex.Tests
                 Assert.Equal(ConstParam.UNIT_NO, GAMEDATA.P_Data[to_po].Card[1].Type);
                 Assert.Equal(0, GAMEDATA.P_Data[to_po].Syozoku);
             }
+
+            //軍隊攻撃で状態が戻ったもう一つのマスの文字も消える
+            MainGameTask.UnitSetFromCard(0, 4, 0, 4);
+            MainGameTask.UnitSetFromCard(2, 12, 0, 0);
+            MainGameTask.UnitSetFromCard(2, 12, 1, 1);
+            GAMEDATA.P_Data[12].Card[1].Status = CardInfo.UnitStatus.TEPPEKI;
+            CL7G.MojiController.SetMoji(1, 12, 1);
+            Attack(0, 4, 0, 12, 0);
+            Assert.Equal(CardInfo.UnitStatus.NORMAL, GAMEDATA.P_Data[12].Card[1].Status);
+            var moji = (List<MojiSystem.Moji>)typeof(MojiSystem).GetField("MojiList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(CL7G.MojiController);
+            Assert.DoesNotContain(moji, m => m.PointNum == 12 && m.PointSubNum == 1);
         }
 
         [Fact]
