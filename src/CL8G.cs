@@ -1784,7 +1784,7 @@ namespace Codex_Priledex
                                 {
                                     if (time < cur_card.Time)
                                         time = cur_card.Time;
-                                    woundsrate = GAMEDATA.P_Data[this.PoList[i].PointNum].Card[j].HP / (float)(GAMEDATA.P_Data[this.PoList[i].PointNum].Card[j].HP_Max);
+                                    woundsrate = GAMEDATA.P_Data[this.PoList[i].PointNum].Card[j].HP * 100 / (float)(GAMEDATA.P_Data[this.PoList[i].PointNum].Card[j].HP_Max);
                                 }
                                 if (MD.GetInt(DDT.UNIT, cur_card.Type, 7) >= 1)
                                     IsSkillTime = true;

@@ -150,6 +150,13 @@ namespace CodexPriledex.Tests
             e.Think(1);
             Assert.Equal(0, e.OrderList[0].Type);
             Assert.Equal(4, e.OrderList[0].ToPoint1);
+
+            //守りが危うくても無傷のユニットは攻める
+            MainGameTask.UnitSetFromCard(1, 4, 0, 0);
+            MainGameTask.UnitSetFromCard(3, 12, 1, 6);
+            e = Prepare(1);
+            e.CalcAttack(1);
+            Assert.Contains(e.OrderList, o => o.Type == 2 && o.BasePoint1 == 4);
         }
 
         [Fact]
