@@ -569,6 +569,7 @@ namespace Codex_Priledex
 						CardMarkWakuTex.ChangeUseVertexNum (7);
 						CardMarkWakuTex.ChangePosition (2 + (addiX) + (890), i * 47 + (addiY) + 5);
 						CardMarkWakuTex.ChangeAlpha (255);
+						CardMarkWakuTex.Draw ();
 						CardMarkWakuTex.ChangeUseVertexNum (0);
 					}
 
