@@ -527,7 +527,7 @@ namespace Codex_Priledex
 							GAMETEXData.UnitMarkTex.ChangeAlpha ((int)CL8G.HensyuuUnit_Alpha);
 						}
 
-						GAMETEXData.UnitMarkTex.ChangePosition ((i * 35) + 10 + (addiY), (4) + (addiX));
+						GAMETEXData.UnitMarkTex.ChangePosition (2 + (addiX) + (890), i * 47 + (addiY) + 5);
 						GAMETEXData.UnitMarkTex.Draw ();
 						GAMETEXData.UnitMarkTex.ChangeAlpha (255);
 
