@@ -245,6 +245,9 @@ namespace Codex_Priledex
 			if (OptionButton != null) {
 				OptionButton.End ();
 			}
+			if (CustomButton != null) {
+				CustomButton.End ();
+			}
 			if (TurnEndButton != null) {
 				TurnEndButton.End ();
 			}
