@@ -785,7 +785,7 @@ namespace Codex_Priledex
                     Power_DiffenceSingle = Power_DiffenceSingle + (p.Diffence * 3);
 
                     Power_AttackAll += Power_AttackSingle;
-                    Power_DiffenceAll += Power_DiffenceSingle + Power_DiffenceSingle;
+                    Power_DiffenceAll += Power_DiffenceSingle;
                     for (int i = 0; i < RP_My.Count; i++)
                     {
                         Power_AttackAll += RP_My[i].Power_AttackSingle;
