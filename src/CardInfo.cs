@@ -230,7 +230,7 @@ namespace Codex_Priledex
             UnitLevel_CardList = ci.UnitLevel_CardList ;
             Kyouka = ci.Kyouka;
             IsTurnEnd = ci.IsTurnEnd;
-            Gijyutu = MD.GetInt(DDT.UNIT, Type, 2)*(1+UnitLevel_CardList) ;
+            Gijyutu = (int)(MD.GetInt(DDT.UNIT, Type, 2)*(1+UnitLevel_CardList*0.5f)) ;
             
             if (Gijyutu >= 100)
             {
